@@ -88,7 +88,7 @@ public class DontDestroy : MonoBehaviour
 
 	public string Translate (string key)
 	{
-		return string.Empty;
+		return I2.Loc.LocalizationManager.GetTranslation (key);
 	}
 
 	public void SetResolution (bool native)
@@ -117,7 +117,7 @@ public class DontDestroy : MonoBehaviour
 
 	public string GetCurrentRoom ()
 	{
-		string room = string.Empty;
+		string room = GameRoom.instance.currentSelectedRoom.roomName;
 		return room;
 	}
 
@@ -239,14 +239,39 @@ public class DontDestroy : MonoBehaviour
 
 	public void LoadBanner ()
 	{
+		// Audience Network first; with no fill AdMob is asked, and AdMob's failure falls back to
+		// Unity Ads' banner (failedToReceiveAdEvent).
+		adView = new AudienceNetwork.AdView (fbAdBannerAndroid, AudienceNetwork.AdSize.BANNER_HEIGHT_50);
+		adView.Register (gameObject);
+		currentAdViewPosition = AudienceNetwork.AdPosition.BOTTOM;
+		adView.AdViewDidLoad = delegate() {
+			fbBannerLoaded = true;
+			adView.Show (currentAdViewPosition);
+		};
+		adView.AdViewDidFailWithError = delegate(string error) {
+			RequestBanner ();
+		};
+		adView.LoadAd ();
 	}
 
 	public void DestroyBanner ()
 	{
+		if (adView != null) {
+			adView.Dispose ();
+			adView = null;
+		}
+		if (adMobBannerLoaded) {
+			Prime31.AdMob.destroyBanner ();
+		}
+		Advertisement.Banner.Hide ();
+		fbBannerLoaded = false;
+		adMobBannerLoaded = false;
 	}
 
 	public void RequestBanner ()
 	{
+		adMobBannerLoaded = true;
+		Prime31.AdMob.createBanner (adMobBannerIDAndroid, adMobBannerIDiOS);
 	}
 
 	public void RequestInterstitialAd ()

@@ -24,6 +24,7 @@ public class FurniturePanel : MonoBehaviour
 
     private void Start()
     {
+        PopulateButtons();
         // The first page is opened after a 0.2 second delay rather than immediately. The string
         // must match the method name exactly, because Invoke finds the method by name and a rename
         // would silently stop the call.

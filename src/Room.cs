@@ -228,7 +228,7 @@ public class Room : MonoBehaviour, IPointerClickHandler, IPointerExitHandler, IP
             {
                 // When disabling, the currently selected item keeps its collider so it can still
                 // be dragged.
-                if (allItems[i].thisItem != GameRoom.instance.currentSelectedItem)
+                if (allItems[i] != GameRoom.instance.currentSelectedItem)
                 {
                     if (allItems[i].otherPart != null)
                     {

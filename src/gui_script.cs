@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Yurowm.GameCore;
 using Prime31;
-using TMPro;
 using UnityEngine.Advertisements;
 /// <summary>
 /// Level screen controller for the match-three scene; the last instance to run Awake is published

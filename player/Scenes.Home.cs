@@ -1,0 +1,144 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// The first scene: the launch reset, the persistent object with the ad, audio, timer and XP
+        /// managers, the menu and its background.
+        /// </summary>
+        static void BuildMainMenu()
+        {
+            Add<TutorialResetData>();
+            GameObject persistent = Make("DontDestroy", null, typeof(DontDestroy), typeof(AudioManager), typeof(CountDownTimer1), typeof(CountDownTimer2),
+                typeof(CountDownTimerRoom2), typeof(CountDownTimerRoom3), typeof(CountDownTimerRoom4), typeof(XPRewardsManager));
+            MainMenu menu = Add<MainMenu>();
+            menu.loadingPanel = Make("loadingPanel", menu.transform);
+            menu.areYouSurePanel = Make("areYouSurePanel", menu.transform);
+            menu.areYouSurePanel.SetActive(false);
+            menu.secondaryBG = Make("secondaryBG", menu.transform);
+            menu.secondaryBG.SetActive(false);
+            BGChanger bg = Background(menu.transform);
+            bg.bgsMainMenu = new[] { menu.loadingRoom = Add<Image>(menu.transform, "loadingRoom") };
+            Placeholders(menu.gameObject);
+            Placeholders(persistent);
+        }
+
+        /// <summary>The background changer with its six colours.</summary>
+        static BGChanger Background(Transform parent)
+        {
+            BGChanger bg = Add<BGChanger>(parent);
+            bg.allBgs = Enumerable.Range(0, 6).Select(i => new Sprite { name = "Background " + i }).ToArray();
+            bg.bgMatchColors = new[] { Color.white, Color.red, Color.green, Color.blue, Color.yellow, Color.black };
+            bg.BG = Add<SpriteRenderer>(bg.transform, "BG");
+            return bg;
+        }
+
+        /// <summary>The loading screen shown over a scene change.</summary>
+        static void BuildLoading()
+        {
+            Placeholders(Add<Loading>().gameObject);
+        }
+
+        /// <summary>
+        /// The home: the camera, the rooms on their grid with their dependent rooms, the main UI,
+        /// the room editor, the tutorial and the embedded furniture shop.
+        /// </summary>
+        static void BuildGameRoom()
+        {
+            GameObject cam = Make("Main Camera", null, typeof(Camera), typeof(CameraHandler));
+            cam.tag = "MainCamera";
+            cam.transform.position = new Vector3(0, 0, -10);
+            cam.GetComponent<Camera>().orthographicSize = 13;
+
+            Add<ItemInventory>().allItems = Catalogue.ToArray();
+            GameRoom gameRoom = Add<GameRoom>();
+            int[][] dependents = { new[] { 1, 2 }, new[] { 3 }, new[] { 4 }, new[] { 5 }, new[] { 5 }, new int[0] };
+            gameRoom.allRooms = new Room[dependents.Length];
+            for (int i = 0; i < dependents.Length; i++)
+            {
+                GameObject go = Make("Room " + i, null);
+                Make("Room view", go.transform);
+                go.transform.position = new Vector3(i % 3 * 18 - 18, -(i / 3) * 12, 0);
+                go.AddComponent<PolygonCollider2D>().size = new Vector2(16, 10);
+                Room room = go.AddComponent<Room>();
+                room.roomNum = i;
+                room.isUnlockedByDefault = i == 0;
+                Make("Rename", go.transform, typeof(Image), typeof(Button));
+                gameRoom.allRooms[i] = room;
+            }
+            for (int i = 0; i < dependents.Length; i++)
+                gameRoom.allRooms[i].dependentRooms = dependents[i].Select(d => gameRoom.allRooms[d]).ToArray();
+
+            GameObject restricted = Make("Restricted area", null, typeof(BoxCollider2D), typeof(RestrictedArea));
+            restricted.tag = "Restricted";
+            restricted.transform.position = new Vector3(-18, 5.5f, 0);
+            restricted.GetComponent<BoxCollider2D>().size = new Vector2(16, 1);
+
+            GameObject canvas = Make("Canvas", null, typeof(Canvas));
+            UIManager ui = Add<UIManager>(canvas.transform);
+            ui.notEnoughCoinsPanel = Make("notEnoughCoinsPanel", ui.transform);
+            ui.notEnoughCoinsPanel.SetActive(false);
+            ui.roomNameEditBox = Make("roomNameEditBox", ui.transform);
+            ui.roomNameInput = Add<InputField>(ui.roomNameEditBox.transform, "roomNameInput");
+            ui.roomNameEditBox.SetActive(false);
+            ui.dealsButton = Make("dealsButton", ui.transform, typeof(Button));
+
+            EditRoom edit = Add<EditRoom>(canvas.transform);
+            GameObject addButton = Engine.CreatePrefab("AddFurnitureButton");
+            addButton.AddComponent<Button>();
+            AddFurnitureButton afb = addButton.AddComponent<AddFurnitureButton>();
+            afb.itemImage = Add<Image>(addButton.transform, "itemImage");
+            afb.itemImage.gameObject.AddComponent<Animator>();
+            Placeholders(addButton);
+            edit.addItemButton = addButton;
+            edit.scrollViewItems = Make("scrollViewItems", edit.transform);
+            edit.buttonContainer = Make("buttonContainer", edit.scrollViewItems.transform).transform;
+            edit.editOptions = Make("editOptions", edit.transform);
+            edit.revertButton = Make("revertButton", edit.editOptions.transform, typeof(Button));
+            edit.acceptButton = Make("acceptButton", edit.editOptions.transform, typeof(Button));
+            edit.noItemToPlaceText = Make("noItemToPlaceText", edit.transform, typeof(Text));
+            edit.noItemToPlaceText.GetComponent<Text>().text = "No items to place";
+
+            Tutorials tutorials = Add<Tutorials>(canvas.transform);
+            tutorials.tutorialRoom = gameRoom.allRooms[0];
+            tutorials.tutorialMain = Make("tutorialMain", tutorials.transform);
+            tutorials.tutorialPages = new GameObject[6];
+            tutorials.introTexts = new GameObject[5];
+            for (int i = 0; i < tutorials.tutorialPages.Length; i++)
+            {
+                tutorials.tutorialPages[i] = Make("tutorialPage" + i, tutorials.tutorialMain.transform);
+                tutorials.tutorialPages[i].SetActive(false);
+                if (i < tutorials.introTexts.Length)
+                {
+                    tutorials.introTexts[i] = Make("introText" + i, tutorials.tutorialPages[i].transform, typeof(Text), typeof(UITextTypeWriter));
+                    tutorials.introTexts[i].GetComponent<Text>().text = "Tutorial text " + i;
+                }
+            }
+            tutorials.tut1Text = tutorials.introTexts[1].GetComponent<UITextTypeWriter>();
+            tutorials.firstScroll = Add<ScrollRect>(tutorials.transform, "firstScroll");
+            foreach (string hidden in new[] { "whereDitItGoText", "tutorialLayerUp", "tutorialLayerUpText", "tutorialRotate", "tutorialRotateText",
+                "tutorialDrag", "tutorialDragText", "amazingText", "furnitureHand", "exitHand", "editHand", "addFurnitureHand", "handSelectRoom",
+                "tutorialExitButton", "tutorialEditButton", "furnitureButton", "redMarker", "blackDragLong", "blackDragShort" })
+            {
+                GameObject go = Make(hidden, tutorials.transform);
+                go.SetActive(false);
+                typeof(Tutorials).GetField(hidden).SetValue(tutorials, go);
+            }
+
+            Store store = MakeStore(canvas.transform);
+            store.gameObject.SetActive(false);
+            BGChanger bg = Background(canvas.transform);
+            bg.storePanelImage = store.GetComponent<Image>() ?? store.gameObject.AddComponent<Image>();
+
+            foreach (Room room in gameRoom.allRooms)
+                Placeholders(room.gameObject);
+            Placeholders(canvas);
+            Placeholders(cam);
+        }
+    }
+}
