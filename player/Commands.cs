@@ -218,6 +218,12 @@ namespace Player
                 + ", XP level " + GameConstants.XPLevel + ", lives " + GameConstants.lifes + ", level " + GameConstants.Level);
             s.AppendLine("purchases: no ads " + PlayerPrefs.GetInt("purchasednoads", 0) + ", x2 coins " + GameConstants.X2CoinsPurchased
                 + ", unlock all " + GameConstants.UnlockAllPurchased + ", boosters " + GameConstants.tornado + "/" + GameConstants.glove + "/" + GameConstants.fireworks);
+            AudioManager audio = AudioManager.instance;
+            s.AppendLine("sound: music " + GameConstants.MusicVolume + ", sfx " + GameConstants.SFXVolume + (audio == null ? "" : "; playing at music "
+                + audio.bgMusic.volume + ", sfx " + audio.oneShot.volume));
+            CameraHandler handler = Camera.main == null ? null : Camera.main.GetComponent<CameraHandler>();
+            if (handler != null)
+                s.AppendLine("camera: at " + handler.transform.position + ", size " + Camera.main.orthographicSize + ", handler " + (handler.cameraActive ? "on" : "off"));
             var owned = Scenes.Catalogue.Where(i => GameConstants.instance.GetFurnitureCount(i.itemName) > 0)
                 .Select(i => i.itemName + " x" + GameConstants.instance.GetFurnitureCount(i.itemName) + " (" + GameConstants.instance.GetFurnitureCountInInventory(i.itemName) + " unplaced)");
             s.AppendLine("furniture: " + string.Join(", ", owned));

@@ -8,8 +8,6 @@ namespace Player
         static Store MakeStore(Transform parent) { var s = Add<Store>(parent); return s; }
         static void BuildStore() { }
         static void BuildXPReward() { }
-        static void BuildSettings() { }
-        static void BuildMoreGames() { }
         static void BuildSpecialDeal() { }
         static void BuildSpecialDeals() { }
         static void BuildGame() { }
