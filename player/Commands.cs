@@ -238,6 +238,8 @@ namespace Player
             s.Append(' ', depth * 2).Append(t.name);
             if (text != null && !string.IsNullOrEmpty(text.text))
                 s.Append(": \"").Append(text.text).Append('"');
+            if (t.GetComponent<Slider>() is Slider slider)
+                s.Append(": ").Append(slider.value).Append(" in ").Append(slider.minValue).Append("..").Append(slider.maxValue);
             s.AppendLine();
             foreach (Transform child in t)
                 Describe(child, depth + 1, s);

@@ -65,7 +65,9 @@ public class XPRewardsManager : MonoBehaviour
         if (levelsGained > 0)
         {
             GameConstants.RewardAvailableCount += levelsGained;
-            SceneManager.LoadScene("XPReward", LoadSceneMode.Additive);
+            // A reward screen already open takes the new rewards too: ExitRewards reopens it.
+            if (!SceneManager.GetSceneByName("XPReward").isLoaded)
+                SceneManager.LoadScene("XPReward", LoadSceneMode.Additive);
         }
     }
 }
