@@ -12,7 +12,7 @@ using UnityEngine.UI;
 namespace Player
 {
     /// <summary>
-    /// The typed commands: click, tap, drag, key, mouse, scroll, scene, wait, state and quit.
+    /// The typed commands: click, type, tap, drag, key, mouse, scroll, scene, wait, state and quit.
     /// Each command is followed by one frame, as a button press is.
     /// </summary>
     public static class Commands
@@ -33,6 +33,7 @@ namespace Player
                     case "click": Click(words); break;
                     case "tap": Tap(Target(words[1]).gameObject); break;
                     case "drag": Drag(Target(words[1]).gameObject, Float(words[2]), Float(words[3])); break;
+                    case "type": (Target(words[1]).GetComponent<InputField>() ?? throw new ArgumentException("no input field " + words[1])).text = words[2]; Engine.Frame(Game.FrameTime); break;
                     case "key": Input.PressKey(Enum.Parse<KeyCode>(words[1], true)); Engine.Frame(Game.FrameTime); break;
                     case "mouse": Input.SetMousePosition(new Vector3(Float(words[1]), Float(words[2]), 0)); Engine.Frame(Game.FrameTime); break;
                     case "scroll": Input.SetScroll(Float(words[1])); Engine.Frame(Game.FrameTime); break;
@@ -129,7 +130,9 @@ namespace Player
                     values[i] = ConvertArg(args[i], ps[i].ParameterType);
                 try
                 {
-                    m.Invoke(c, values);
+                    object result = m.Invoke(c, values);
+                    if (m.ReturnType != typeof(void))
+                        Console.WriteLine(method + " returned \"" + result + "\"");
                 }
                 catch (TargetInvocationException e)
                 {
@@ -221,6 +224,12 @@ namespace Player
             var owned = Scenes.Catalogue.Where(i => GameConstants.instance.GetFurnitureCount(i.itemName) > 0)
                 .Select(i => i.itemName + " x" + GameConstants.instance.GetFurnitureCount(i.itemName) + " (" + GameConstants.instance.GetFurnitureCountInInventory(i.itemName) + " unplaced)");
             s.AppendLine("furniture: " + string.Join(", ", owned));
+            if (GameRoom.instance != null && Camera.main != null)
+                s.AppendLine("home: " + GameRoom.instance.currentGameStatus + ", room " + (GameRoom.instance.currentSelectedRoom != null ? GameRoom.instance.currentSelectedRoom.roomNum : -1)
+                    + ", camera " + Camera.main.transform.position + " size " + Camera.main.orthographicSize.ToString(CultureInfo.InvariantCulture));
+            BGChanger bg = UnityEngine.Object.FindObjectOfType<BGChanger>();
+            if (bg != null)
+                s.AppendLine("background: " + (GameRoom.instance != null ? bg.BG.sprite : bg.bgsMainMenu[0].sprite)?.name);
             foreach (Scene scene in Engine.Scenes)
             {
                 s.AppendLine("scene " + scene.name + ":");
@@ -234,10 +243,10 @@ namespace Player
         {
             if (!t.gameObject.activeSelf)
                 return;
-            Text text = t.GetComponent<Text>();
+            string text = t.GetComponent<Text>()?.text ?? t.GetComponent<InputField>()?.text;
             s.Append(' ', depth * 2).Append(t.name);
-            if (text != null && !string.IsNullOrEmpty(text.text))
-                s.Append(": \"").Append(text.text).Append('"');
+            if (!string.IsNullOrEmpty(text))
+                s.Append(": \"").Append(text).Append('"');
             s.AppendLine();
             foreach (Transform child in t)
                 Describe(child, depth + 1, s);

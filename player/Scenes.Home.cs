@@ -23,7 +23,9 @@ namespace Player
             menu.secondaryBG = Make("secondaryBG", menu.transform);
             menu.secondaryBG.SetActive(false);
             BGChanger bg = Background(menu.transform);
-            bg.bgsMainMenu = new[] { menu.loadingRoom = Add<Image>(menu.transform, "loadingRoom") };
+            bg.bgsMainMenu = new[] { Add<Image>(menu.transform, "menuBackground") };
+            menu.loadingRoom = Add<Image>(menu.loadingPanel.transform, "loadingRoom");
+            menu.loadingRoomSprites = Enumerable.Range(0, 3).Select(i => new Sprite { name = "Loading room " + i }).ToArray();
             Placeholders(menu.gameObject);
             Placeholders(persistent);
         }
@@ -69,6 +71,11 @@ namespace Player
                 room.roomNum = i;
                 room.isUnlockedByDefault = i == 0;
                 Make("Rename", go.transform, typeof(Image), typeof(Button));
+                room.roomNameText = Add<Text>(go.transform, "roomNameText");
+                room.costLabel = Make("costLabel", go.transform);
+                room.costToUnlockText = Add<Text>(room.costLabel.transform, "costToUnlockText");
+                room.editIcon = Make("editIcon", go.transform);
+                room.editIcon.SetActive(false);
                 gameRoom.allRooms[i] = room;
             }
             for (int i = 0; i < dependents.Length; i++)
@@ -87,6 +94,11 @@ namespace Player
             ui.roomNameInput = Add<InputField>(ui.roomNameEditBox.transform, "roomNameInput");
             ui.roomNameEditBox.SetActive(false);
             ui.dealsButton = Make("dealsButton", ui.transform, typeof(Button));
+            ui.topMainPanel = Make("topMainPanel", ui.transform);
+            ui.coinsValueText = Add<Text>(ui.topMainPanel.transform, "coinsValueText");
+            ui.gemsValueText = Add<Text>(ui.topMainPanel.transform, "gemsValueText");
+            ui.livesCountText = Add<Text>(ui.topMainPanel.transform, "livesCountText");
+            ui.livesTimerText = Add<Text>(ui.topMainPanel.transform, "livesTimerText");
 
             EditRoom edit = Add<EditRoom>(canvas.transform);
             GameObject addButton = Engine.CreatePrefab("AddFurnitureButton");

@@ -78,6 +78,7 @@ namespace UnityEngine
             awake.Clear();
             Time.Reset();
             Input.Reset();
+            Application.quitRequested = false;
             SceneManager.ClearEvents();
         }
 
