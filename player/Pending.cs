@@ -10,8 +10,6 @@ namespace Player
         static void BuildXPReward() { }
         static void BuildSettings() { }
         static void BuildMoreGames() { }
-        static void BuildSpecialDeal() { }
-        static void BuildSpecialDeals() { }
         static void BuildGame() { }
     }
 }
