@@ -235,6 +235,9 @@ public class CountDownTimer1 : MonoBehaviour
         PlayerPrefs.SetInt("lifestimerbuffer", counterValue);
         if (GameConstants.lifes >= 5)
             remainingCounterValue = 0;
+        // Lives filled while away are shown at once, as Update shows the last refill.
+        if (GameConstants.lifes >= 5 && UIManager.instance != null)
+            UIManager.instance.UpdateLives("0");
         
         newLivesCount = 0;
         // The timestamp is reset so the same elapsed time is not counted twice on the next resume.

@@ -34,6 +34,9 @@ public class UIManager : MonoBehaviour
         UpdateCoinsAndGems();
         UpdateTopMainPanelOnAdRemoved();
         watchAdPanelText.text = (3 - SaveData.instance.GetInt("AdsRemainingToShow", 0)) + " / 3";
+        // Full lives run no countdown, so CountDownTimer1 does not show them.
+        if (GameConstants.lifes >= 5)
+            UpdateLives("0");
     }
 
     public void UpdateCoinsAndGems()
