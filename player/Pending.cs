@@ -5,8 +5,6 @@ namespace Player
     // Temporary: builders being written.
     public static partial class Scenes
     {
-        static void BuildSpecialDeal() { }
-        static void BuildSpecialDeals() { }
         static void BuildGame() { }
     }
 }
