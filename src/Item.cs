@@ -107,8 +107,7 @@ public class Item : MonoBehaviour
     }
 
     /// <summary>
-    /// A press on an item of the room being edited selects it. A press on the selected item starts
-    /// a drag from inside the room.
+    /// A press on an item of the room being edited selects it.
     /// </summary>
     void OnMouseDown()
     {
@@ -121,10 +120,6 @@ public class Item : MonoBehaviour
             // Walls and floors are not layered or rotated, as when they are placed.
             EditRoom.instance.AlignEditButtons(!isWall && !isFloor);
             SelectColor();
-        }
-        if (GameRoom.instance.currentSelectedItem == this)
-        {
-            room.itemOutsideRoom = false;
         }
     }
 

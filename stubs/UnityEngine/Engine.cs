@@ -35,6 +35,7 @@ namespace UnityEngine
             ProcessPending();
             Time.Advance(dt);
             RunStarts();
+            MouseEvents.Send();
             RunList(updaters, true);
             RunInvokes();
             Coroutine.RunPhase(false);
@@ -78,6 +79,7 @@ namespace UnityEngine
             awake.Clear();
             Time.Reset();
             Input.Reset();
+            MouseEvents.Reset();
             SceneManager.ClearEvents();
         }
 

@@ -1,5 +1,8 @@
 // Stand-in for the engine's 2D physics, as far as the scripts use it: colliders are rectangles (size times
 // the object's scale, centred on its position) and Physics2D.Raycast finds the collider under a point.
+// MouseEvents sends the engine's OnMouseEnter / OnMouseExit as the pointer comes over and leaves colliders.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Collider2D : Behaviour
@@ -70,5 +73,39 @@ namespace UnityEngine
             }
             return hit;
         }
+    }
+
+    /// <summary>The engine's mouse messages to 2D colliders, sent each frame before Update: OnMouseEnter
+    /// to the scripts of each enabled collider the pointer has come over since the last frame, OnMouseExit
+    /// to those of each one it has left (or that was switched off under it).</summary>
+    internal static class MouseEvents
+    {
+        static HashSet<Collider2D> over = new HashSet<Collider2D>();
+
+        internal static void Send()
+        {
+            HashSet<Collider2D> now = new HashSet<Collider2D>();
+            Camera cam = Camera.main;
+            if (cam != null)
+            {
+                Vector2 point = cam.ScreenToWorldPoint(Input.mousePosition);
+                foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
+                    if (c.enabled && c.OverlapPoint(point)) now.Add(c);
+            }
+            foreach (Collider2D c in over)
+                if (!now.Contains(c)) SendTo(c, "OnMouseExit");
+            foreach (Collider2D c in now)
+                if (!over.Contains(c)) SendTo(c, "OnMouseEnter");
+            over = now;
+        }
+
+        static void SendTo(Collider2D c, string message)
+        {
+            if (c.destroyed) return;
+            foreach (MonoBehaviour b in c.GetComponents<MonoBehaviour>())
+                if (b.isActiveAndEnabled) Engine.Send(b, message);
+        }
+
+        internal static void Reset() { over.Clear(); }
     }
 }
