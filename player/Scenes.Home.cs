@@ -56,9 +56,10 @@ namespace Player
             cam.GetComponent<Camera>().orthographicSize = 13;
 
             Add<ItemInventory>().allItems = Catalogue.ToArray();
-            GameRoom gameRoom = Add<GameRoom>();
+            // The rooms come before GameRoom, so the default room is unlocked (its Start) before the
+            // home view is first shown (GameRoom's Start), which hides a room not eligible to unlock.
             int[][] dependents = { new[] { 1, 2 }, new[] { 3 }, new[] { 4 }, new[] { 5 }, new[] { 5 }, new int[0] };
-            gameRoom.allRooms = new Room[dependents.Length];
+            Room[] rooms = new Room[dependents.Length];
             for (int i = 0; i < dependents.Length; i++)
             {
                 GameObject go = Make("Room " + i, null);
@@ -69,15 +70,19 @@ namespace Player
                 room.roomNum = i;
                 room.isUnlockedByDefault = i == 0;
                 Make("Rename", go.transform, typeof(Image), typeof(Button));
-                gameRoom.allRooms[i] = room;
+                rooms[i] = room;
             }
+            GameRoom gameRoom = Add<GameRoom>();
+            gameRoom.allRooms = rooms;
             for (int i = 0; i < dependents.Length; i++)
                 gameRoom.allRooms[i].dependentRooms = dependents[i].Select(d => gameRoom.allRooms[d]).ToArray();
 
-            GameObject restricted = Make("Restricted area", null, typeof(BoxCollider2D), typeof(RestrictedArea));
+            // A strip along the top of room 0 where furniture may not go, its marker drawn over the furniture.
+            GameObject restricted = Make("Restricted area", null, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(RestrictedArea));
             restricted.tag = "Restricted";
-            restricted.transform.position = new Vector3(-18, 5.5f, 0);
+            restricted.transform.position = new Vector3(-18, 4.5f, 0);
             restricted.GetComponent<BoxCollider2D>().size = new Vector2(16, 1);
+            restricted.GetComponent<SpriteRenderer>().sortingOrder = 100;
 
             GameObject canvas = Make("Canvas", null, typeof(Canvas));
             UIManager ui = Add<UIManager>(canvas.transform);
@@ -101,8 +106,10 @@ namespace Player
             edit.editOptions = Make("editOptions", edit.transform);
             edit.revertButton = Make("revertButton", edit.editOptions.transform, typeof(Button));
             edit.acceptButton = Make("acceptButton", edit.editOptions.transform, typeof(Button));
-            edit.noItemToPlaceText = Make("noItemToPlaceText", edit.transform, typeof(Text));
+            edit.noItemToPlaceText = Make("noItemToPlaceText", edit.scrollViewItems.transform, typeof(Text));
             edit.noItemToPlaceText.GetComponent<Text>().text = "No items to place";
+            edit.scrollViewItems.SetActive(false);
+            edit.editOptions.SetActive(false);
 
             Tutorials tutorials = Add<Tutorials>(canvas.transform);
             tutorials.tutorialRoom = gameRoom.allRooms[0];
