@@ -221,6 +221,10 @@ namespace Player
             var owned = Scenes.Catalogue.Where(i => GameConstants.instance.GetFurnitureCount(i.itemName) > 0)
                 .Select(i => i.itemName + " x" + GameConstants.instance.GetFurnitureCount(i.itemName) + " (" + GameConstants.instance.GetFurnitureCountInInventory(i.itemName) + " unplaced)");
             s.AppendLine("furniture: " + string.Join(", ", owned));
+            GameRoom room = UnityEngine.Object.FindObjectOfType<GameRoom>();
+            if (room != null)
+                s.AppendLine("home: " + room.currentGameStatus + ", room " + (room.currentSelectedRoom != null ? room.currentSelectedRoom.name : "none")
+                    + ", item " + (room.currentSelectedItem != null ? room.currentSelectedItem.name + " " + room.currentSelectedItem.itemId : "none"));
             foreach (Scene scene in Engine.Scenes)
             {
                 s.AppendLine("scene " + scene.name + ":");
@@ -238,6 +242,19 @@ namespace Player
             s.Append(' ', depth * 2).Append(t.name);
             if (text != null && !string.IsNullOrEmpty(text.text))
                 s.Append(": \"").Append(text.text).Append('"');
+            Image image = t.GetComponent<Image>();
+            if (image != null && image.sprite != null)
+                s.Append(" [").Append(image.sprite.name).Append(']');
+            Item item = t.GetComponent<Item>();
+            if (item != null && item.thisItem != null)
+            {
+                Color tint = item.GetComponent<SpriteRenderer>().color;
+                s.Append(" [id ").Append(item.itemId).Append(", layer ").Append(item.layerId).Append(", rotation ").Append(item.thisItem.rotationID)
+                    .Append(item.otherPart != null && item.otherPart.activeSelf ? " (other view)" : "").Append(", at ")
+                    .Append(item.transform.localPosition.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(' ')
+                    .Append(item.transform.localPosition.y.ToString("0.##", CultureInfo.InvariantCulture))
+                    .Append(tint == Color.red ? ", red" : tint == Color.white ? "" : ", selected").Append(']');
+            }
             s.AppendLine();
             foreach (Transform child in t)
                 Describe(child, depth + 1, s);
