@@ -202,9 +202,10 @@ namespace Player
             Input.SetMouseButton(0, true);
             Send(go, "OnMouseDown", null);
             Engine.Frame(Game.FrameTime);
-            for (int step = 1; step <= 10; step++)
+            // The engine sends OnMouseDrag every frame the button is held, so the last point gets a frame of its own.
+            for (int step = 1; step <= 11; step++)
             {
-                Input.SetMousePosition(Vector3.Lerp(from, to, step / 10f));
+                Input.SetMousePosition(Vector3.Lerp(from, to, Math.Min(step, 10) / 10f));
                 Send(go, "OnMouseDrag", null);
                 Engine.Frame(Game.FrameTime);
             }
@@ -230,7 +231,8 @@ namespace Player
             if (GameRoom.instance != null && Camera.main != null)
                 s.AppendLine("home: " + GameRoom.instance.currentGameStatus + ", room " + (GameRoom.instance.currentSelectedRoom != null ? GameRoom.instance.currentSelectedRoom.roomNum : -1)
                     + ", camera " + Camera.main.transform.position + " size " + Camera.main.orthographicSize.ToString(CultureInfo.InvariantCulture)
-                    + ", handler " + (Camera.main.GetComponent<CameraHandler>().cameraActive ? "on" : "off"));
+                    + ", handler " + (Camera.main.GetComponent<CameraHandler>().cameraActive ? "on" : "off")
+                    + ", item " + (GameRoom.instance.currentSelectedItem != null ? GameRoom.instance.currentSelectedItem.name + " " + GameRoom.instance.currentSelectedItem.itemId : "none"));
             BGChanger bg = UnityEngine.Object.FindObjectOfType<BGChanger>();
             if (bg != null)
                 s.AppendLine("background: " + (GameRoom.instance != null ? bg.BG.sprite : bg.bgsMainMenu[0].sprite)?.name);
@@ -253,6 +255,19 @@ namespace Player
                 s.Append(": \"").Append(text).Append('"');
             if (t.GetComponent<Slider>() is Slider slider)
                 s.Append(": ").Append(slider.value).Append(" in ").Append(slider.minValue).Append("..").Append(slider.maxValue);
+            Image image = t.GetComponent<Image>();
+            if (image != null && image.sprite != null)
+                s.Append(" [").Append(image.sprite.name).Append(']');
+            Item item = t.GetComponent<Item>();
+            if (item != null && item.thisItem != null)
+            {
+                Color tint = item.GetComponent<SpriteRenderer>().color;
+                s.Append(" [id ").Append(item.itemId).Append(", layer ").Append(item.layerId).Append(", rotation ").Append(item.thisItem.rotationID)
+                    .Append(item.otherPart != null && item.otherPart.activeSelf ? " (other view)" : "").Append(", at ")
+                    .Append(item.transform.localPosition.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(' ')
+                    .Append(item.transform.localPosition.y.ToString("0.##", CultureInfo.InvariantCulture))
+                    .Append(tint == Color.red ? ", red" : tint == Color.white ? "" : ", selected").Append(']');
+            }
             s.AppendLine();
             foreach (Transform child in t)
                 Describe(child, depth + 1, s);

@@ -75,6 +75,7 @@ namespace Tests
             finally
             {
                 Prime31.AdMob.testFill = false;
+                Run(() => { Prime31.AdMob.requestInterstitial("", ""); Prime31.AdMob.requestRewardBasedAd("", ""); });
             }
         }
 

@@ -35,6 +35,7 @@ namespace UnityEngine
             ProcessPending();
             Time.Advance(dt);
             RunStarts();
+            MouseEvents.Send();
             RunList(updaters, true);
             RunInvokes();
             Coroutine.RunPhase(false);
@@ -79,6 +80,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Application.quitRequested = false;
+            MouseEvents.Reset();
             SceneManager.ClearEvents();
         }
 
