@@ -99,7 +99,7 @@ namespace Player
 
         static bool FieldIs(Component c, string field, string value)
         {
-            MemberInfo member = (MemberInfo)c.GetType().GetField(field) ?? c.GetType().GetProperty(field);
+            MemberInfo member = (MemberInfo)c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? c.GetType().GetProperty(field);
             object v = member is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)member)?.GetValue(c);
             return v is UnityEngine.Object o ? o != null && o.name == value : v != null && string.Equals(Convert.ToString(v, CultureInfo.InvariantCulture), value, StringComparison.OrdinalIgnoreCase);
         }

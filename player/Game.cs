@@ -15,8 +15,12 @@ namespace Player
     {
         public const float FrameTime = 1f / 30f;
 
-        /// <summary>The scripts' statics as they stand before the first launch.</summary>
+        /// <summary>
+        /// The scripts' statics as they stand before the first launch, and the match-three engine
+        /// stand-in's (its profile, session and delegates).
+        /// </summary>
         static readonly Dictionary<FieldInfo, object> firstValues = typeof(DontDestroy).Assembly.GetTypes()
+            .Concat(typeof(CurrentUser).Assembly.GetTypes().Where(t => t.Namespace == null || t.Namespace == "Yurowm.GameCore"))
             .Where(t => !t.IsGenericTypeDefinition)
             .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             .Where(f => !f.IsLiteral && !f.IsInitOnly)

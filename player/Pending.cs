@@ -12,6 +12,5 @@ namespace Player
         static void BuildMoreGames() { }
         static void BuildSpecialDeal() { }
         static void BuildSpecialDeals() { }
-        static void BuildGame() { }
     }
 }

@@ -15,7 +15,7 @@ namespace Player
         {
             Add<TutorialResetData>();
             GameObject persistent = Make("DontDestroy", null, typeof(DontDestroy), typeof(AudioManager), typeof(CountDownTimer1), typeof(CountDownTimer2),
-                typeof(CountDownTimerRoom2), typeof(CountDownTimerRoom3), typeof(CountDownTimerRoom4), typeof(XPRewardsManager));
+                typeof(CountDownTimerRoom2), typeof(CountDownTimerRoom3), typeof(CountDownTimerRoom4), typeof(XPRewardsManager), typeof(ScreenshotNow));
             MainMenu menu = Add<MainMenu>();
             menu.loadingPanel = Make("loadingPanel", menu.transform);
             menu.areYouSurePanel = Make("areYouSurePanel", menu.transform);

@@ -1,7 +1,8 @@
-// Stand-in for the engine's UI controls: Button, Slider and InputField. The host presses a button by
-// invoking its onClick; controls keep what the scripts set.
+// Stand-in for the engine's UI controls: Button, Slider and InputField. A tap (pointer click) on an
+// interactable, active button invokes its onClick; controls keep what the scripts set.
 using System;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -10,12 +11,17 @@ namespace UnityEngine.UI
         public bool interactable = true;
     }
 
-    public class Button : Selectable
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (interactable && isActiveAndEnabled) onClick.Invoke();
+        }
     }
 
     /// <summary>A slider: value stays within minValue..maxValue, as in the engine.</summary>

@@ -104,7 +104,7 @@ namespace Yurowm.GameCore
         }
     }
 
-    /// <summary>Starts a new session for the design LevelAssistant selected.</summary>
+    /// <summary>Starts a new session for the design LevelAssistant selected and shows the field.</summary>
     public class StartLevelButton : MonoBehaviour
     {
         public static StartLevelButton ins;
@@ -117,6 +117,7 @@ namespace Yurowm.GameCore
         public void OnClick()
         {
             SessionInfo.current = new SessionInfo(LevelAssistant.selected);
+            MonoBehaviourAssistant<UIAssistant>.main.ShowPage("Field");
             Debug.Log("Level " + LevelAssistant.selected.number + " started");
         }
     }
