@@ -426,15 +426,16 @@ public class gui_script : MonoBehaviour
 
     public void ExitBeforeStarting()
     {
-        SceneManager.UnloadSceneAsync("Game");
         // Devices with less than 2100 MB of memory go through the Loading scene with async
-        // activation, while others load GameRoom directly.
+        // activation, while others load GameRoom directly. The level scene is kept until
+        // LoadSceneMain replaces it, since that coroutine runs on this object.
         if (SystemInfo.systemMemorySize < 2100)
         {
             StartCoroutine("LoadSceneMain");
         }
         else
         {
+            SceneManager.UnloadSceneAsync("Game");
             SceneManager.LoadScene("GameRoom");
         }
             
