@@ -19,6 +19,7 @@ namespace Tests
         protected PlayerTest()
         {
             Application.persistentDataPath = dir;
+            Screen.SetResolution(1080, 1920, true);
             Run(Game.Fresh);
         }
 
