@@ -122,13 +122,20 @@ namespace Player
             tutorials.tut1Text = tutorials.introTexts[1].GetComponent<UITextTypeWriter>();
             tutorials.firstScroll = Add<ScrollRect>(tutorials.transform, "firstScroll");
             foreach (string hidden in new[] { "whereDitItGoText", "tutorialLayerUp", "tutorialLayerUpText", "tutorialRotate", "tutorialRotateText",
-                "tutorialDrag", "tutorialDragText", "amazingText", "furnitureHand", "exitHand", "editHand", "addFurnitureHand", "handSelectRoom",
-                "tutorialExitButton", "tutorialEditButton", "furnitureButton", "redMarker", "blackDragLong", "blackDragShort" })
+                "tutorialDrag", "tutorialDragText", "amazingText", "furnitureButton", "furnitureHand", "exitHand", "editHand", "addFurnitureHand", "handSelectRoom",
+                "tutorialExitButton", "tutorialEditButton", "blockExitButton", "blockEditButton", "redMarker", "blackDragLong", "blackDragShort" })
             {
                 GameObject go = Make(hidden, tutorials.transform);
                 go.SetActive(false);
                 typeof(Tutorials).GetField(hidden).SetValue(tutorials, go);
             }
+            // The hand points at the tutorial's furniture button and goes with it.
+            tutorials.furnitureHand.transform.SetParent(tutorials.furnitureButton.transform, false);
+            tutorials.tutorialBlack = Make("tutorialBlack", tutorials.transform).GetComponent<RectTransform>();
+            tutorials.tutorialBlack.gameObject.SetActive(false);
+            // The edit panel's revert and accept buttons, hidden while the tutorial runs.
+            tutorials.cancelEditButton = edit.revertButton;
+            tutorials.applyEditButton = edit.acceptButton;
 
             Store store = MakeStore(canvas.transform);
             store.gameObject.SetActive(false);

@@ -39,6 +39,9 @@ namespace Player
                 page.pManager = panel.pManager;
                 GameObject screen = Make("Screen " + i, panel.pManager.transform);
                 panel.buttonContainers[i] = Make("Content", Make("Viewport", screen.transform).transform).transform;
+                // Hidden until the panel's GotoPage shows the first one, so the buttons' OnEnable
+                // (the tutorial's highlight) runs after PopulateButtons has set them up.
+                screen.SetActive(false);
             }
             panel.furnitureButtonPrefab = FurnitureButtonPrefab();
 

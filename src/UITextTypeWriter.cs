@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Types its Text out a letter at a time each time it is enabled; SkipTyping shows the rest at once.
+/// Types its Text out a letter at a time the first time it is enabled; SkipTyping shows the rest at once.
 /// </summary>
 public class UITextTypeWriter : MonoBehaviour
 {
@@ -16,6 +16,10 @@ public class UITextTypeWriter : MonoBehaviour
 
     void OnEnable()
     {
+        // A page shown again (its parent switched back on) keeps its whole text, as Tutorials.ShowPage
+        // reads finishedTyping of the page it leaves.
+        if (story != null)
+            return;
         txt = GetComponent<Text>();
         story = txt.text;
         txt.text = string.Empty;
@@ -25,7 +29,7 @@ public class UITextTypeWriter : MonoBehaviour
 
     void OnDisable()
     {
-        // A text switched off mid-way gets its whole text back, so the next OnEnable types all of it.
+        // A text switched off mid-way gets its whole text back.
         if (!finishedTyping)
             SkipTyping();
     }
