@@ -86,12 +86,7 @@ namespace Player
                 f.SetValue(gui, go);
             }
 
-            gui.endMoreGames = Make("endMoreGames", canvas.transform, typeof(EndMoreGames));
-            EndMoreGames more = gui.endMoreGames.GetComponent<EndMoreGames>();
-            more.allGamesInfo = new[] { "tubetycoon", "petpugs", "cathomedesign" }.Select(g => new MoreGamesInfo { gameIcon = new Sprite { name = g },
-                gameUrlAndroid = "http://links.example/" + g, gameUrliOS = "http://links.example/" + g, gameUrlAmazon = "http://links.example/" + g }).ToArray();
-            more.gameIcon = Add<Image>(more.transform, "gameIcon");
-            gui.endMoreGames.SetActive(false);
+            gui.endMoreGames = MakeEndMoreGames(canvas.transform).gameObject;
 
             Placeholders(canvas);
         }
