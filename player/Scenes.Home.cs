@@ -140,14 +140,9 @@ namespace Player
             }
             tutorials.tut1Text = tutorials.introTexts[1].GetComponent<UITextTypeWriter>();
             tutorials.firstScroll = Add<ScrollRect>(tutorials.transform, "firstScroll");
-            foreach (string hidden in new[] { "whereDitItGoText", "tutorialLayerUp", "tutorialLayerUpText", "tutorialRotate", "tutorialRotateText",
+            Hidden(tutorials, tutorials.transform, "whereDitItGoText", "tutorialLayerUp", "tutorialLayerUpText", "tutorialRotate", "tutorialRotateText",
                 "tutorialDrag", "tutorialDragText", "amazingText", "furnitureButton", "furnitureHand", "exitHand", "editHand", "addFurnitureHand", "handSelectRoom",
-                "tutorialExitButton", "tutorialEditButton", "blockExitButton", "blockEditButton", "redMarker", "blackDragLong", "blackDragShort" })
-            {
-                GameObject go = Make(hidden, tutorials.transform);
-                go.SetActive(false);
-                typeof(Tutorials).GetField(hidden).SetValue(tutorials, go);
-            }
+                "tutorialExitButton", "tutorialEditButton", "blockExitButton", "blockEditButton", "redMarker", "blackDragLong", "blackDragShort");
             // The hand points at the tutorial's furniture button and goes with it.
             tutorials.furnitureHand.transform.SetParent(tutorials.furnitureButton.transform, false);
             tutorials.tutorialBlack = Make("tutorialBlack", tutorials.transform).GetComponent<RectTransform>();

@@ -77,14 +77,8 @@ namespace Player
             gui.gameWinScreenLowEnd = Make("gameWinScreenLowEnd", canvas.transform);
             gui.coinsLowEnd = Add<Text>(gui.gameWinScreenLowEnd.transform, "coinsLowEnd");
             gui.x20ObjLowEnd = Make("x20ObjLowEnd", gui.gameWinScreenLowEnd.transform);
-            foreach (string hidden in new[] { "pausePanel", "quitConfirmation", "notificationPanel", "notificationPermissionPanel", "notEnoughLivesPanel",
-                "newLevelComingSoon", "gameWinScreenLowEnd", "gameLoseScreenLowEnd" })
-            {
-                var f = typeof(gui_script).GetField(hidden);
-                GameObject go = (GameObject)f.GetValue(gui) ?? Make(hidden, canvas.transform);
-                go.SetActive(false);
-                f.SetValue(gui, go);
-            }
+            Hidden(gui, canvas.transform, "pausePanel", "quitConfirmation", "notificationPanel", "notificationPermissionPanel", "notEnoughLivesPanel",
+                "newLevelComingSoon", "gameWinScreenLowEnd", "gameLoseScreenLowEnd");
 
             gui.endMoreGames = MakeEndMoreGames(canvas.transform).gameObject;
 

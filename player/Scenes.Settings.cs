@@ -19,12 +19,7 @@ namespace Player
             foreach (string name in new[] { "sfxOnButton", "sfxOffButton", "musicOnButton", "musicOffButton" })
                 typeof(Settings).GetField(name).SetValue(settings, Make(name, settings.transform, typeof(Image), typeof(Button)));
             settings.signInStatus = Add<Text>(settings.transform, "signInStatus");
-            foreach (string name in new[] { "inlinewebView", "sharePanel", "syncPanel" })
-            {
-                GameObject panel = Make(name, settings.transform);
-                panel.SetActive(false);
-                typeof(Settings).GetField(name).SetValue(settings, panel);
-            }
+            Hidden(settings, settings.transform, "inlinewebView", "sharePanel", "syncPanel");
             settings.line = Make("line", settings.transform);
             settings.Came = Camera.main;
             settings.shareImage = new Texture2D(512, 512) { name = "share_img" };

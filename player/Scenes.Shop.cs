@@ -48,12 +48,7 @@ namespace Player
             StoreIAP iap = Make("shopPanel", store.transform, typeof(Canvas), typeof(StoreIAP)).GetComponent<StoreIAP>();
             store.shopPanel = iap.gameObject;
             iap.receivedCoinsText = Add<Text>(iap.transform, "receivedCoinsText");
-            foreach (string popup in new[] { "storewaitPopUp", "youReceivedGemsPopup", "youPurchasedNoAdsPopup" })
-            {
-                GameObject go = Make(popup, iap.transform);
-                go.SetActive(false);
-                typeof(StoreIAP).GetField(popup).SetValue(iap, go);
-            }
+            Hidden(iap, iap.transform, "storewaitPopUp", "youReceivedGemsPopup", "youPurchasedNoAdsPopup");
             store.newFurnitureUnlockedPanel = Make("newFurnitureUnlockedPanel", store.transform);
             store.newFurnitureUnlockedPanel.SetActive(false);
             return store;

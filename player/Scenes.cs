@@ -82,6 +82,21 @@ namespace Player
         }
 
         /// <summary>
+        /// Hides the objects a component's GameObject fields name, as the scene holds them; a field
+        /// left unset gets a new object of its name under parent.
+        /// </summary>
+        static void Hidden(Component owner, Transform parent, params string[] fields)
+        {
+            foreach (string name in fields)
+            {
+                FieldInfo field = owner.GetType().GetField(name);
+                GameObject go = (GameObject)field.GetValue(owner) ?? Make(name, parent);
+                go.SetActive(false);
+                field.SetValue(owner, go);
+            }
+        }
+
+        /// <summary>
         /// Gives every unset reference of the components under root, of an engine type, a blank
         /// placeholder, and every unset string an empty one, as the inspector would. The game's
         /// own scripts are wired by the builders, never made up here.

@@ -80,32 +80,9 @@ namespace Prime31
         {
             Console.WriteLine ("[AdMob] shows rewarded ad (no video)");
             rewardBasedAdReady = false;
-            AdMobVideo.Play (() => {
+            UnityEngine.Advertisements.VideoAdPlayer.Play ("AdMob video", () => {
                 if (rewardBasedAdRewardedUserEvent != null) rewardBasedAdRewardedUserEvent ("reward", 1f);
             });
-        }
-    }
-
-    // The rewarded video on screen: it reports its end on its first Update, the frame after the show.
-    internal class AdMobVideo : MonoBehaviour
-    {
-        Action finished;
-
-        internal static void Play (Action finished)
-        {
-            GameObject go = new GameObject ("AdMob video");
-            DontDestroyOnLoad (go);
-            go.AddComponent<AdMobVideo> ().finished = finished;
-        }
-
-        void Update ()
-        {
-            Action f = finished;
-            finished = null;
-            Destroy (gameObject);
-            if (f != null) {
-                f ();
-            }
         }
     }
 }

@@ -56,7 +56,7 @@ namespace UnityEngine.Advertisements
         Finished
     }
 
-    // The video on screen: it reports its end on its first Update, the frame after Show.
+    // The video on screen (also AdMob's): it reports its end on its first Update, the frame after Show.
     internal class VideoAdPlayer : MonoBehaviour
     {
         Action finished;
