@@ -60,7 +60,7 @@ public class GameConstants
     public static readonly int[] roomUnlockCosts = new int[] { 500, 1000, 2000, 3500, 5000, 7500, 10000, 15000, 20000, 30000 };
     public const int maxNumberOfMatch3Levels = 350;
     /// <summary>
-    /// Devices with this much memory in MB or less get the low-end win and lose screens.
+    /// Devices with less memory than this, in MB, get the low-end win and lose screens.
     /// </summary>
     public const int lowEndDeviceMemorySize = 2100;
     public const int timerValue86400 = 86400;
