@@ -43,7 +43,7 @@ namespace Player
                         break;
                     case "wait":
                         float seconds = Float(words[1]);
-                        Engine.Run(seconds, seconds > 60 ? 0.5f : Game.FrameTime);
+                        Engine.Run(seconds, seconds > 60 ? 1f : Game.FrameTime);
                         break;
                     case "state": Console.Write(State()); break;
                     default: Console.WriteLine("unknown command: " + verb); break;
