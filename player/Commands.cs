@@ -12,7 +12,8 @@ using UnityEngine.UI;
 namespace Player
 {
     /// <summary>
-    /// The typed commands: click, type, tap, drag, key, mouse, scroll, scene, wait, state and quit.
+    /// The typed commands: click, type, tap, drag, key, mouse, scroll, scene, wait, pause, resume,
+    /// state and quit.
     /// Each command is followed by one frame, as a button press is.
     /// </summary>
     public static class Commands
@@ -45,6 +46,8 @@ namespace Player
                         float seconds = Float(words[1]);
                         Engine.Run(seconds, seconds > 60 ? 1f : Game.FrameTime);
                         break;
+                    case "pause": Game.Leave(); Engine.Frame(Game.FrameTime); break;
+                    case "resume": Game.Return(); Engine.Frame(Game.FrameTime); break;
                     case "state": Console.Write(State()); break;
                     default: Console.WriteLine("unknown command: " + verb); break;
                 }

@@ -33,11 +33,25 @@ namespace Player
             Engine.Frame(FrameTime);
         }
 
-        /// <summary>The player closing: the scripts hear OnApplicationQuit and PlayerPrefs are written.</summary>
+        /// <summary>The player closing: the game is left as on a phone and PlayerPrefs are written.</summary>
         public static void Quit()
         {
-            Engine.ApplicationQuit();
+            Leave();
             PlayerPrefs.Save();
+        }
+
+        /// <summary>Leaving the game, as a phone does: it loses the focus, then pauses.</summary>
+        public static void Leave()
+        {
+            Engine.ApplicationFocus(false);
+            Engine.ApplicationPause(true);
+        }
+
+        /// <summary>Coming back to the game: it unpauses, then gets the focus.</summary>
+        public static void Return()
+        {
+            Engine.ApplicationPause(false);
+            Engine.ApplicationFocus(true);
         }
 
         /// <summary>

@@ -84,10 +84,10 @@ namespace Player
             for (int i = 0; i < dependents.Length; i++)
                 gameRoom.allRooms[i].dependentRooms = dependents[i].Select(d => gameRoom.allRooms[d]).ToArray();
 
-            // A strip along the top edge of room 0 where furniture may not go, its marker drawn over the furniture.
+            // A strip inside room 0 along its top edge where furniture may not go, its marker drawn over the furniture.
             GameObject restricted = Make("Restricted area", null, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(RestrictedArea));
             restricted.tag = "Restricted";
-            restricted.transform.position = new Vector3(-18, 5.5f, 0);
+            restricted.transform.position = new Vector3(-18, 4.5f, 0);
             restricted.GetComponent<BoxCollider2D>().size = new Vector2(16, 1);
             restricted.GetComponent<SpriteRenderer>().sortingOrder = 100;
 

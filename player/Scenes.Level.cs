@@ -57,7 +57,7 @@ namespace Player
             Transform win = Make("YouWin", pages.transform).transform;
             gui.winPopUp = Make("winPopUp", win).GetComponent<RectTransform>();
             gui.currentCoins_text = Add<Text>(gui.winPopUp, "currentCoins_text");
-            gui.x2Obj = Make("x2Obj", gui.winPopUp);
+            Hidden(gui, gui.winPopUp, "x2Obj");
             win.gameObject.SetActive(false);
             Transform lose = Make("YouLose", pages.transform).transform;
             gui.losePopUp = Make("losePopUp", lose).GetComponent<RectTransform>();

@@ -84,6 +84,11 @@ public class Tutorials : MonoBehaviour
         tutorialExitButton.SetActive(false);
 
         UIManager.instance.homeButton.SetActive(true);
+        UIManager.instance.ShowTopMainBar();
+        UIManager.instance.ShowBottomMainBar();
+        amazingText.SetActive(false);
+        tutorialDrag.SetActive(false);
+        blackDragLong.SetActive(false);
         firstScroll.enabled = true;
 
 

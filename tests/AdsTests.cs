@@ -20,8 +20,6 @@ namespace Tests
             PlayerPrefs.SetString(key, at.AddSeconds(-seconds).ToBinary().ToString());
         }
 
-        string Resume() => Run(() => { Engine.ApplicationFocus(true); Engine.Frame(Game.FrameTime); Engine.Frame(Game.FrameTime); });
-
         [Fact]
         public void RewardedAdsGiveGemsAndTheThirdStartsTheCooldown()
         {
@@ -37,7 +35,7 @@ namespace Tests
             Assert.Contains("gems 60", state);
             Assert.InRange(CountDownTimer2.instance.counterValue, 86390, 86399);
             Away("sysStringwatchadbuffer", 86400);
-            Resume();
+            Run("resume");
             Assert.Equal(0, PlayerPrefs.GetInt("watchadtimerbuffer"));
             Assert.Contains("watchAdPanelText: \"3 / 3\"", Run("state"));
             Assert.Contains("watchAdPanelText: \"2 / 3\"", Run("click DontDestroy showRewardedAdVideo", "state"));
@@ -174,7 +172,7 @@ namespace Tests
             Assert.Contains("eventDeal5", Run("scene SpecialDeals add", "state"));
             Run("click SpecialDealsUI Exit");
             Away("sysStringspecialtwofoodchristmas", 86400);
-            Resume();
+            Run("resume");
             Assert.Equal(0, PlayerPrefs.GetInt("specialdealofferonetimechristmas"));
             Assert.Contains("deal6", Run("scene SpecialDeal add", "state"));
             Run("click SpecialDeal specialDealPopupClose", "wait 1");
@@ -214,9 +212,10 @@ namespace Tests
             Home();
             Run("scene SpecialDeal add", "click SpecialDeal specialDealPopupClose", "wait 10");
             Assert.InRange(PlayerPrefs.GetInt("specialfoodtimer"), 86385, 86391);
+            Run("pause");
             Away("sysStringSpecialfood", 3600);
             Away("sysStringspecialtwofood", 100000);
-            Resume();
+            Run("resume");
             Assert.InRange(CountDownTimerRoom2.instance.counterValue, 82785, 82791);
             Assert.InRange(CountDownTimerRoom3.instance.counterValue, 72785, 72791);
             // Away longer than the countdown: it ends at 0, not below.
@@ -237,8 +236,9 @@ namespace Tests
             state = Run("wait 1805", "state");
             Assert.Contains("livesCountText: \"4\"", state);
             Assert.Contains("livesTimerText: \"29 : 5", state);
+            Run("pause");
             Away("sysStringlifesbuffer", 4000);
-            Resume();
+            Run("resume");
             state = Run("state");
             Assert.Contains("lives 5,", state);
         }

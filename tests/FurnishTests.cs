@@ -10,7 +10,7 @@ namespace Tests
     public class FurnishTests : PlayerTest
     {
         // Screen points with the camera on room 0 at size 6.5: inside, outside, over the Restricted area.
-        const string Inside = "983 665", Outside = "540 100", OverRestricted = "540 1772";
+        const string Inside = "983 665", Outside = "540 100", OverRestricted = "540 1680";
 
         /// <summary>A player past the tutorial owning these items, in room 0's editor (the shop's exit
         /// puts the home in SELECTROOM; the tap chooses the room).</summary>
@@ -188,7 +188,7 @@ namespace Tests
             Assert.True(other.GetComponent<Collider2D>().enabled);
 
             string state = Run("drag Item[itemId=2] " + OverRestricted, "state");
-            Assert.Contains("[id 2, layer 1, rotation 0, at 0 5.5, red]", state);
+            Assert.Contains("[id 2, layer 1, rotation 0, at 0 4.88, red]", state);
             Run("click EditRoom AcceptEdit");
             Assert.Equal(Color.white, dragged.GetComponent<SpriteRenderer>().color);
             Assert.Equal(Vector3.zero, dragged.transform.localPosition);

@@ -85,7 +85,10 @@ namespace Tests
             Assert.Contains("Level 4 started", restarted);
             Assert.Contains("YouWin", Run("click gui_script Skip", "wait 0.1", "state"));
             Assert.Equal(1, PlayerPrefs.GetInt("FirstPass"));
-            Run("click gui_script ActiveEndScreen_func", "click gui_script StartLevelNext", "wait 1", "click StartLevelButton OnClick");
+            Assert.False(Gui.x2Obj.activeSelf);
+            // Quitting the next level's start screen, before Play, fails no level: the screen reloads.
+            string quit = Run("click gui_script ActiveEndScreen_func", "click gui_script StartLevelNext", "wait 1", "click gui_script YesOnQuit", "wait 1", "click StartLevelButton OnClick");
+            Assert.DoesNotContain("failed", quit);
             Assert.Equal(5, LevelAssistant.selected.number);
             Assert.Contains("scene GameRoom:", Run("click gui_script ExitToRoom", "wait 1", "state"));
             Assert.Contains("scene GameRoom:", Run("scene Game", "wait 1", "click gui_script ExitBeforeStarting", "wait 1", "state"));

@@ -79,6 +79,8 @@ namespace Tests
             Run(Buy("Basic Window_300"));
             Assert.Equal((1, false), (GameConstants.TutorialComplete, GameConstants.tutorialOn));
             Assert.True(Shown(Tut.mainFurnitureButton) && !Shown(Tut.tutorialBlack.gameObject) && !Shown(Tut.furnitureButton));
+            Assert.True(Shown(UIManager.instance.topMainPanel) && Shown(UIManager.instance.bottomMainPanel));
+            Assert.False(Shown(Tut.amazingText) || Shown(Tut.tutorialDrag) || Shown(Tut.blackDragLong));
 
             Restart();
             state = Run(Home.Append("state").ToArray());

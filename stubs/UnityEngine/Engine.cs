@@ -59,8 +59,6 @@ namespace UnityEngine
 
         public static void ApplicationPause(bool pause) { SendToAll("OnApplicationPause", pause); }
 
-        public static void ApplicationQuit() { SendToAll("OnApplicationQuit"); }
-
         // Destroys everything without messages and clears scenes, queues and the clock; builders stay.
         public static void Reset()
         {

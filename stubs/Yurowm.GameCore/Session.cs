@@ -109,9 +109,11 @@ namespace Yurowm.GameCore
     {
         public static StartLevelButton ins;
 
+        /// <summary>The level screen opens with no level running.</summary>
         void Awake()
         {
             ins = this;
+            SessionInfo.current = null;
         }
 
         public void OnClick()
