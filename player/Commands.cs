@@ -183,7 +183,7 @@ namespace Player
         public static void Tap(GameObject go)
         {
             Vector3 at = ScreenPoint(go);
-            var data = new PointerEventData(EventSystem.current) { position = at, pressPosition = at };
+            var data = new PointerEventData(EventSystem.current);
             Input.SetMousePosition(at);
             Input.SetMouseButton(0, true);
             Send(go, "down", data);

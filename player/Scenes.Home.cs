@@ -154,7 +154,7 @@ namespace Player
             Store store = MakeStore(canvas.transform);
             store.gameObject.SetActive(false);
             BGChanger bg = Background(canvas.transform);
-            bg.storePanelImage = store.GetComponent<Image>() ?? store.gameObject.AddComponent<Image>();
+            bg.storePanelImage = store.GetComponent<Image>();
 
             foreach (Room room in gameRoom.allRooms)
                 Placeholders(room.gameObject);

@@ -45,8 +45,6 @@ namespace Player
             {
                 gameIcon = new Sprite { name = game },
                 gameUrlAndroid = "http://links.example/" + game,
-                gameUrliOS = "http://links.example/ios/" + game,
-                gameUrlAmazon = "http://links.example/amazon/" + game,
             }).ToArray();
             end.gameObject.SetActive(false);
             return end;

@@ -166,8 +166,7 @@ namespace Player
             item.isFloor = kind == "floor";
             if (kind == "twopart")
             {
-                GameObject other = Engine.CreatePrefab(name + " back");
-                other.transform.SetParent(go.transform, false);
+                GameObject other = Engine.CreatePrefab(name + " back", go.transform);
                 other.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(name);
                 other.AddComponent<PolygonCollider2D>();
                 other.SetActive(false);

@@ -1,9 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The 24-hour countdown of the current event deal (while "showchristmasdeal" is on). Its end
-/// clears "specialdealofferonetimechristmas", which SpecialDeal's close sets at each deal, so the
-/// next popup offers the next event deal.
+/// The 24-hour countdown of the current event deal (while "showchristmasdeal" is on).
 /// </summary>
 public class CountDownTimerRoom4 : CountDownTimerBase
 {
@@ -13,10 +11,5 @@ public class CountDownTimerRoom4 : CountDownTimerBase
     {
         instance = this;
         Init("specialtwofoodtimerchristmas", "sysStringspecialtwofoodchristmas");
-    }
-
-    protected override void TimerEnded()
-    {
-        SaveData.instance.SetInt("specialdealofferonetimechristmas", 0);
     }
 }

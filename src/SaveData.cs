@@ -18,11 +18,6 @@ public class SaveData
         PlayerPrefs.SetInt(key, value);
     }
 
-    public string GetString(string key, string defaultValue = "")
-    {
-        return PlayerPrefs.GetString(key, defaultValue);
-    }
-
     public void SetString(string key, string value)
     {
         PlayerPrefs.SetString(key, value);

@@ -160,7 +160,7 @@ namespace Tests
         }
 
         [Fact]
-        public void EventDealsMoveOnWhenTheirTimerEnds()
+        public void EventDealsShowTheirFirstDealAndItsCloseMovesTheProgressOn()
         {
             Home();
             PlayerPrefs.SetInt("showchristmasdeal", 1);
@@ -170,14 +170,6 @@ namespace Tests
             Run("click SpecialDeal specialDealPopupClose", "wait 1");
             Assert.Equal(1, PlayerPrefs.GetInt("specialdealoffercloseoncechristmas"));
             Assert.Contains("eventDeal5", Run("scene SpecialDeals add", "state"));
-            Run("click SpecialDealsUI Exit");
-            Away("sysStringspecialtwofoodchristmas", 86400);
-            Run("resume");
-            Assert.Equal(0, PlayerPrefs.GetInt("specialdealofferonetimechristmas"));
-            Assert.Contains("deal6", Run("scene SpecialDeal add", "state"));
-            Run("click SpecialDeal specialDealPopupClose", "wait 1");
-            Assert.Equal(2, PlayerPrefs.GetInt("specialdealoffercloseoncechristmas"));
-            Assert.Contains("eventDeal6", Run("scene SpecialDeals add", "state"));
         }
 
         [Fact]

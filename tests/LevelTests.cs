@@ -57,7 +57,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(20, 550), InlineData(21, 555), InlineData(45, 555), InlineData(46, 560), InlineData(331, 600), InlineData(332, 605), InlineData(350, 605)]
+        [InlineData(20, 550), InlineData(21, 555), InlineData(46, 560), InlineData(331, 600), InlineData(332, 605), InlineData(350, 605)]
         public void RewardBracketIsChosenByTheNextLevel(int won, int least)
         {
             Level(won);

@@ -47,7 +47,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MoreGamesOpensItsLinksAndTheEndPanelItsShownGame()
+        public void MoreGamesOpensItsLinksAndExitClosesIt()
         {
             OpenSettings();
             string shown = Run("click Settings MoreGames", "click MoreGames moreGamestubetycoon", "click MoreGames moreGamesCafe",
@@ -57,13 +57,6 @@ namespace Tests
             Assert.Contains("OpenURL: http://links.example/cathomedesign", shown);
             Assert.DoesNotContain("scene MoreGames:", shown);
             Assert.Contains("scene Settings:", shown);
-
-            // The level screen's end panel, as the Game scene holds it: hidden until a won level shows it.
-            EndMoreGames end = null;
-            Run(() => end = Scenes.MakeEndMoreGames(null));
-            string opened = Run("click endMoreGames SetActive true", "click EndMoreGames OpenGame");
-            Assert.Contains("OpenURL: http://links.example/petpugs", opened);
-            Assert.Equal("petpugs", end.gameIcon.sprite.name);
         }
 
         [Fact]
@@ -73,8 +66,11 @@ namespace Tests
             GameConstants.TutorialComplete = 1;
             foreach (string game in expected)
             {
-                Run(() => Scenes.MakeEndMoreGames(null));
+                // The level screen's end panel, as the Game scene holds it: hidden until a won level shows it.
+                EndMoreGames end = null;
+                Run(() => end = Scenes.MakeEndMoreGames(null));
                 Assert.Contains("OpenURL: http://links.example/" + game, Run("click endMoreGames SetActive true", "click EndMoreGames OpenGame"));
+                Assert.Equal(game, end.gameIcon.sprite.name);
                 Restart();
             }
             Assert.Equal(1, PlayerPrefs.GetInt("endMoreGames", -1));

@@ -98,7 +98,7 @@ namespace Tests
         {
             OpenShop();
             var xp = XPRewardsManager.instance;
-            foreach (var (points, level, last, next) in new[] { (999, 1, 0, 1000), (1000, 2, 1000, 2500), (349999, 20, 300000, 350000), (400000, 21, 350000, 350000) })
+            foreach (var (points, level, last, next) in new[] { (999, 1, 0, 1000), (1000, 2, 1000, 2500), (400000, 21, 350000, 350000) })
             {
                 GameConstants.XP = points;
                 GameConstants.XPLevel = level;

@@ -14,9 +14,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
-        public Vector2 pressPosition;
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 

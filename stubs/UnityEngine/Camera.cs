@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         /// <summary>The first enabled camera tagged "MainCamera" on an active object of the loaded scenes.</summary>
         public static Camera main
@@ -14,13 +13,11 @@ namespace UnityEngine
             get
             {
                 foreach (Camera c in FindObjectsOfType<Camera>())
-                    if (c.enabled && c.CompareTag("MainCamera"))
+                    if (c.enabled && c.tag == "MainCamera")
                         return c;
                 return null;
             }
         }
-
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
 

@@ -14,28 +14,20 @@ namespace UnityEngine
 
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
-
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
     }
 
     public class Behaviour : Component
     {
         internal bool enabledSelf = true;
         internal bool awoken, started;
-        internal Action update, lateUpdate;
+        internal Action update;
 
         public bool enabled
         {

@@ -1,5 +1,5 @@
 // Stand-in for the engine's coroutine types: Coroutine, YieldInstruction, WaitForSeconds (scaled
-// time), WaitForSecondsRealtime, WaitForEndOfFrame, CustomYieldInstruction and AsyncOperation.
+// time), WaitForEndOfFrame and AsyncOperation.
 // Coroutines are stepped by Engine.Frame on the simulated clock.
 using System;
 using System.Collections;
@@ -15,21 +15,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -44,7 +30,6 @@ namespace UnityEngine
         static readonly Predicate<Coroutine> isDone = c => c.done;
 
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal string methodName;
         internal bool done;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -61,7 +46,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            Coroutine c = new Coroutine { owner = owner, methodName = methodName };
             c.stack.Push(routine);
             running.Add(c);
             c.Step();
@@ -95,7 +80,6 @@ namespace UnityEngine
                 waitFrame = Time.frameCount;
                 waitedAtEnd = Engine.atEndOfFrame;
                 if (y is WaitForSeconds w) resumeAt = Time.now + w.seconds;
-                else if (y is WaitForSecondsRealtime r) resumeAt = Time.unscaledNow + r.seconds;
                 return;
             }
         }
@@ -105,11 +89,8 @@ namespace UnityEngine
             object w = waitingFor;
             if (w is WaitForEndOfFrame) return endOfFrame && !(waitedAtEnd && waitFrame == Time.frameCount);
             if (endOfFrame) return false;
-            if (w is Coroutine c) return c.done;
-            if (w is AsyncOperation op) return op.isDone;
             if (Time.frameCount <= waitFrame) return false;
             if (w is WaitForSeconds) return Time.now + 1e-4 >= resumeAt;
-            if (w is WaitForSecondsRealtime) return Time.unscaledNow + 1e-4 >= resumeAt;
             return true;
         }
 

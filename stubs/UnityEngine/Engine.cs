@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) { builders[name] = build; }
 
-        public static bool IsRegistered(string name) { return builders.ContainsKey(name); }
-
         // The loaded scenes, in load order (the DontDestroyOnLoad scene included once used).
         public static Scene[] Scenes { get { return loadedScenes.ConvertAll(s => new Scene(s)).ToArray(); } }
 
@@ -36,10 +34,9 @@ namespace UnityEngine
             Time.Advance(dt);
             RunStarts();
             MouseEvents.Send();
-            RunList(updaters, true);
+            RunUpdates();
             RunInvokes();
             Coroutine.RunPhase(false);
-            RunList(lateUpdaters, false);
             atEndOfFrame = true;
             Coroutine.RunPhase(true);
             atEndOfFrame = false;
@@ -72,7 +69,6 @@ namespace UnityEngine
             destroyQueue.Clear();
             Coroutine.running.Clear();
             updaters.Clear();
-            lateUpdaters.Clear();
             toStart.Clear();
             awake.Clear();
             Time.Reset();
@@ -132,10 +128,10 @@ namespace UnityEngine
                 if (!b.destroyed && b.isActiveAndEnabled) Send(b, message, value);
         }
 
-        // ---- Scripts: Awake / OnEnable / Start / Update / LateUpdate ----
+        // ---- Scripts: Awake / OnEnable / Start / Update ----
 
         static readonly List<Behaviour> awake = new List<Behaviour>(), toStart = new List<Behaviour>();
-        static readonly List<Behaviour> updaters = new List<Behaviour>(), lateUpdaters = new List<Behaviour>();
+        static readonly List<Behaviour> updaters = new List<Behaviour>();
         static Behaviour[] snapshot = new Behaviour[64];
 
         internal static bool IsLive(GameObject go)
@@ -152,7 +148,6 @@ namespace UnityEngine
             awake.Add(b);
             toStart.Add(b);
             if ((b.update = MakeAction(b, "Update")) != null) updaters.Add(b);
-            if ((b.lateUpdate = MakeAction(b, "LateUpdate")) != null) lateUpdaters.Add(b);
             Send(b, "Awake");
             if (b.enabledSelf && !b.destroyed && b.gameObject.activeInTree) Send(b, "OnEnable");
         }
@@ -231,17 +226,17 @@ namespace UnityEngine
             toStart.RemoveAll(b => b.started || b.destroyed);
         }
 
-        static void RunList(List<Behaviour> list, bool update)
+        static void RunUpdates()
         {
-            int n = list.Count;
+            int n = updaters.Count;
             if (snapshot.Length < n) snapshot = new Behaviour[n * 2];
-            list.CopyTo(snapshot);
+            updaters.CopyTo(snapshot);
             for (int i = 0; i < n; i++)
             {
                 Behaviour b = snapshot[i];
                 snapshot[i] = null;
                 if (b.destroyed || !b.started || !b.enabledSelf || !b.gameObject.activeInTree) continue;
-                try { (update ? b.update : b.lateUpdate)(); }
+                try { b.update(); }
                 catch (Exception e) { LogException(e); }
             }
         }
@@ -267,14 +262,7 @@ namespace UnityEngine
         internal static void CancelInvokes(MonoBehaviour target, string method)
         {
             foreach (Invocation i in invokes)
-                if (ReferenceEquals(i.target, target) && (method == null || i.method == method)) i.cancelled = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            foreach (Invocation i in invokes)
-                if (!i.cancelled && ReferenceEquals(i.target, target) && (method == null || i.method == method)) return true;
-            return false;
+                if (ReferenceEquals(i.target, target) && i.method == method) i.cancelled = true;
         }
 
         static void RunInvokes()
@@ -321,11 +309,10 @@ namespace UnityEngine
             awake.RemoveAll(gone);
             toStart.RemoveAll(gone);
             updaters.RemoveAll(gone);
-            lateUpdaters.RemoveAll(gone);
         }
 
-        // OnDisable (if it was enabled and active) and OnDestroy for each script of the object and
-        // its children; then they are all destroyed and leave the tree.
+        // OnDisable (if it was enabled and active) for each script of the object and its children;
+        // then they are all destroyed and leave the tree.
         internal static void DestroyNow(Object obj)
         {
             if ((object)obj == null || obj.destroyed) return;
@@ -335,9 +322,6 @@ namespace UnityEngine
                 foreach (GameObject node in nodes)
                     foreach (Component c in node.components.ToArray())
                         if (c is Behaviour b && b.awoken && b.enabledSelf && node.activeInTree && !b.destroyed) Send(b, "OnDisable");
-                foreach (GameObject node in nodes)
-                    foreach (Component c in node.components.ToArray())
-                        if (c is Behaviour b && b.awoken && !b.destroyed) Send(b, "OnDestroy");
                 GameObject root = go.transform.root.gameObject;
                 if (root == go) go.sceneRecord?.roots.Remove(go);
                 go.transform.SetParentInternal(null);
@@ -347,11 +331,7 @@ namespace UnityEngine
                 Debug.LogError("Can't destroy Transform component of '" + obj.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
             else if (obj is Component comp)
             {
-                if (comp is Behaviour b && b.awoken)
-                {
-                    if (b.enabledSelf && comp.gameObject.activeInTree) Send(b, "OnDisable");
-                    Send(b, "OnDestroy");
-                }
+                if (comp is Behaviour b && b.awoken && b.enabledSelf && comp.gameObject.activeInTree) Send(b, "OnDisable");
                 comp.gameObject.components.Remove(comp);
                 comp.destroyed = anyDestroyed = true;
             }

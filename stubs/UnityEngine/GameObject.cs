@@ -13,14 +13,7 @@ namespace UnityEngine
         internal bool activeInTree;
         bool isActive = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(Engine.SceneForNewObject(), name) { }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         internal GameObject(SceneRecord scene, string name)
         {
@@ -36,10 +29,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
 
         public string tag { get; set; } = "Untagged";
-
-        public int layer { get; set; }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public bool activeSelf { get { return isActive; } internal set { isActive = value; } }
 
@@ -80,13 +69,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (c.GetType().Name == type || c.GetType().FullName == type) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
@@ -117,30 +99,11 @@ namespace UnityEngine
                 Collect(child.gameObject, includeInactive, found);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
         // Active objects of loaded scenes only.
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.LiveObjects())
                 if (go.name == name) return go;
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.LiveObjects())
-                if (go.tag == tag) return go;
             return null;
         }
     }

@@ -10,14 +10,12 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-        static readonly List<KeyCode> pressed = new List<KeyCode>();
+        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>();
         static readonly bool[] buttonDown = new bool[3], buttonHeld = new bool[3], buttonUp = new bool[3];
         static float scroll;
         static Touch[] currentTouches = new Touch[0];
@@ -25,12 +23,10 @@ namespace UnityEngine
         public static bool touchSupported { get { return false; } }
         public static Vector3 mousePosition { get; private set; }
         public static int touchCount { get { return currentTouches.Length; } }
-        public static Touch[] touches { get { return (Touch[])currentTouches.Clone(); } }
 
         public static Touch GetTouch(int index) { return currentTouches[index]; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return buttonDown[button]; }
         public static bool GetMouseButton(int button) { return buttonHeld[button]; }
         public static bool GetMouseButtonUp(int button) { return buttonUp[button]; }
@@ -38,12 +34,11 @@ namespace UnityEngine
 
         // ---- The player's hooks ----
 
-        // Down and held this frame, up the next.
+        // Down and held this frame only.
         public static void PressKey(KeyCode key)
         {
             keysDown.Add(key);
             keysHeld.Add(key);
-            pressed.Add(key);
         }
 
         public static void SetMousePosition(Vector3 position) { mousePosition = position; }
@@ -63,14 +58,8 @@ namespace UnityEngine
         // Called by Engine.Frame at the end of each frame.
         internal static void EndFrame()
         {
+            keysHeld.ExceptWith(keysDown);
             keysDown.Clear();
-            keysUp.Clear();
-            foreach (KeyCode k in pressed)
-            {
-                keysHeld.Remove(k);
-                keysUp.Add(k);
-            }
-            pressed.Clear();
             for (int i = 0; i < 3; i++) buttonDown[i] = buttonUp[i] = false;
             scroll = 0f;
         }
@@ -78,7 +67,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             EndFrame();
-            keysUp.Clear();
             for (int i = 0; i < 3; i++) buttonHeld[i] = false;
             mousePosition = default(Vector3);
             currentTouches = new Touch[0];

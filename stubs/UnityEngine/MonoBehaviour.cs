@@ -12,19 +12,11 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 
-        public void CancelInvoke() { Engine.CancelInvokes(this, null); }
-
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine, null); }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             System.Reflection.MethodInfo m = Engine.FindMethod(GetType(), methodName);
             if (m == null)
@@ -32,15 +24,10 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-            return Coroutine.Start(this, (IEnumerator)m.Invoke(this, args), methodName);
+            return Coroutine.Start(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
 
         public void StopCoroutine(string methodName) { Coroutine.Stop(this, c => c.methodName == methodName); }
-
-        public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(this, c => c.routine == routine); }
-
-        public void StopCoroutine(Coroutine routine) { Coroutine.Stop(this, c => c == routine); }
 
         public void StopAllCoroutines() { Coroutine.Stop(this, c => true); }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's base object (UnityEngine.Object): names, instance ids, the engine's
+// Stand-in for the engine's base object (UnityEngine.Object): names, the engine's
 // "fake null" for destroyed objects, Destroy, Instantiate and the Find* lookups.
 using System;
 using System.Collections;
@@ -15,8 +15,6 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-
-        public int GetInstanceID() { return id; }
 
         public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
@@ -44,29 +42,19 @@ namespace UnityEngine
             if (!IsNull(obj)) Engine.DestroyLater(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) Engine.KeepOnLoad(go.transform.root.gameObject);
         }
 
-        public static Object Instantiate(Object original) { return Copy(original, null, false, default(Vector3), Quaternion.identity); }
+        public static Object Instantiate(Object original) { return Copy(original, null); }
 
-        public static Object Instantiate(Object original, Transform parent) { return Copy(original, parent, false, default(Vector3), Quaternion.identity); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Copy(original, null, true, position, rotation); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Copy(original, parent, true, position, rotation); }
+        public static Object Instantiate(Object original, Transform parent) { return Copy(original, parent); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
@@ -93,7 +81,7 @@ namespace UnityEngine
 
         // ---- Instantiate: copy the tree, then the serialized fields with references remapped ----
 
-        static Object Copy(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+        static Object Copy(Object original, Transform parent)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -113,12 +101,7 @@ namespace UnityEngine
             copy.name = source.name + "(Clone)";
 
             Engine.Place(copy, parent);
-            if (placed)
-            {
-                copy.transform.position = position;
-                copy.transform.rotation = rotation;
-            }
-            else if (parent == null)
+            if (parent == null)
                 copy.transform.localPosition = source.transform.position;
             Engine.RefreshActive(copy);
             return map[original];
@@ -129,7 +112,6 @@ namespace UnityEngine
             GameObject copy = new GameObject(null, source.name);
             copy.activeSelf = source.activeSelf;
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.transform.CopyFrom(source.transform);
             map[source] = copy;
             map[source.transform] = copy.transform;

@@ -41,12 +41,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-
-        /// <summary>True when something was hit.</summary>
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public static class Physics2D
@@ -54,10 +48,10 @@ namespace UnityEngine
         /// <summary>The topmost enabled collider of the loaded scenes' active objects that contains origin:
         /// the one whose object's SpriteRenderer has the highest sortingOrder (0 without one), the last
         /// created among equals. Only this point test (the zero direction the scripts pass) is modelled;
-        /// direction and distance are not followed.</summary>
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
+        /// the direction is not followed.</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
-            RaycastHit2D hit = new RaycastHit2D { point = origin };
+            RaycastHit2D hit = new RaycastHit2D();
             int best = int.MinValue;
             foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
             {

@@ -1,5 +1,5 @@
 // Stand-in for the engine's Resources: a blank Sprite for any sprite path; other assets come from
-// the player's provider (prefabs) or from text files under Resources.root (TextAsset); a missing
+// the player's provider (prefabs) or from .csv files of the Resources folder (TextAsset); a missing
 // asset is null.
 using System;
 using System.Collections.Generic;
@@ -15,12 +15,11 @@ namespace UnityEngine
         static string rootFolder;
         static readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
 
-        // The folder of text assets: by default the "Resources" folder found by walking up from the
-        // program's folder, then from the current directory.
-        public static string root
+        // The folder of text assets: the "Resources" folder found by walking up from the program's
+        // folder, then from the current directory.
+        static string root
         {
             get { return rootFolder ?? (rootFolder = FindRoot(AppContext.BaseDirectory) ?? FindRoot(Directory.GetCurrentDirectory())); }
-            set { rootFolder = value; }
         }
 
         static string FindRoot(string start)
@@ -47,15 +46,9 @@ namespace UnityEngine
             }
             Object found = provider?.Invoke(path, systemTypeInstance);
             if (found != null && systemTypeInstance.IsInstanceOfType(found)) return found;
-            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && root != null)
-            {
-                foreach (string ext in new[] { ".txt", ".csv", ".json" })
-                {
-                    string file = Path.Combine(root, path + ext);
-                    if (File.Exists(file))
-                        return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-                }
-            }
+            string file = root == null ? null : Path.Combine(root, path + ".csv");
+            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && File.Exists(file))
+                return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             return null;
         }
     }

@@ -9,8 +9,6 @@ namespace UnityEngine.SceneManagement
 {
     internal sealed class SceneRecord
     {
-        static int lastHandle;
-        internal readonly int handle = ++lastHandle;
         internal readonly string name;
         internal readonly List<GameObject> roots = new List<GameObject>();
         internal readonly List<GameObject> keptOnLoad = new List<GameObject>();
@@ -28,9 +26,7 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneRecord record) { this.record = record; }
 
         public string name { get { return record?.name; } }
-        public int handle { get { return record == null ? 0 : record.handle; } }
         public bool isLoaded { get { return record != null && record.loaded; } }
-        public bool IsValid() { return record != null; }
         public GameObject[] GetRootGameObjects() { return record == null ? new GameObject[0] : record.roots.ToArray(); }
     }
 
@@ -64,8 +60,6 @@ namespace UnityEngine.SceneManagement
             Engine.QueueUnload(scene.record, op);
             return op;
         }
-
-        public static Scene GetActiveScene() { return new Scene(Engine.activeScene); }
 
         public static Scene GetSceneByName(string name)
         {

@@ -15,18 +15,16 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public TextureFormat format;
         byte[] pixels;   // RGBA, rows from the bottom up, as the engine keeps them
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
-            format = textureFormat;
             pixels = new byte[width * height * 4];
         }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 
         /// <summary>Copies the screen's rectangle into the texture at (destX, destY). No frame is drawn, so
         /// the copied pixels are opaque black.</summary>
@@ -67,17 +65,6 @@ namespace UnityEngine
             Chunk(png, "IDAT", data.ToArray());
             Chunk(png, "IEND", new byte[0]);
             return png.ToArray();
-        }
-
-        /// <summary>Takes a PNG's size from its IHDR chunk; the pixels are not decoded (left blank).</summary>
-        public bool LoadImage(byte[] data)
-        {
-            if (data == null || data.Length < 24 || data[0] != 137 || data[1] != 80)
-                return false;
-            width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-            height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            pixels = new byte[width * height * 4];
-            return true;
         }
 
         static void Chunk(Stream s, string type, byte[] data)
@@ -125,12 +112,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public Rect rect;
-        public Vector2 pivot;
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot };
+            return new Sprite { texture = texture };
         }
     }
 
@@ -139,7 +124,6 @@ namespace UnityEngine
     {
         public readonly string text;
 
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
     }
 

@@ -5,11 +5,8 @@ namespace UnityEngine
     {
         internal static double now, unscaledNow;
 
-        public static float time { get { return (float)now; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get { return (float)unscaledNow; } }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 

@@ -12,7 +12,6 @@ namespace UnityEngine
         Transform parentTransform;
 
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Vector3 position
@@ -20,8 +19,6 @@ namespace UnityEngine
             get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
-
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 
@@ -55,48 +52,12 @@ namespace UnityEngine
             if (p != null) p.children.Add(this);
         }
 
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t.children)
-                    if (c.name == part) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-                if (t == p) return true;
-            return false;
-        }
-
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTransform == null) return;
-            List<Transform> list = parentTransform.children;
-            list.Remove(this);
-            list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
         // Rotation is ignored, so both spaces move the same way.
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) { localPosition = localPosition + translation; }
 
-        internal virtual void CopyFrom(Transform t)
+        internal void CopyFrom(Transform t)
         {
             localPosition = t.localPosition;
-            localRotation = t.localRotation;
             localScale = t.localScale;
         }
     }
@@ -107,14 +68,6 @@ namespace UnityEngine
         {
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
-        public Vector2 sizeDelta { get; set; }
-
-        internal override void CopyFrom(Transform t)
-        {
-            base.CopyFrom(t);
-            sizeDelta = ((RectTransform)t).sizeDelta;
         }
     }
 }

@@ -11,11 +11,10 @@ namespace Yurowm.GameCore
                 Object.Destroy(transform.GetChild(i).gameObject);
         }
 
-        /// <summary>Puts the transform at its parent's origin, unrotated, with scale one.</summary>
+        /// <summary>Puts the transform at its parent's origin with scale one (rotation is not modelled).</summary>
         public static void Reset(this Transform transform)
         {
             transform.localPosition = Vector3.zero;
-            transform.localRotation = Quaternion.identity;
             transform.localScale = Vector3.one;
         }
     }
