@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The 24-hour countdown of the current event deal (while "showchristmasdeal" is on).
+/// The 24-hour countdown of the current event deal (while "showchristmasdeal" is on); its end lets
+/// SpecialDeal offer the next event deal.
 /// </summary>
 public class CountDownTimerRoom4 : CountDownTimerBase
 {
@@ -11,5 +12,10 @@ public class CountDownTimerRoom4 : CountDownTimerBase
     {
         instance = this;
         Init("specialtwofoodtimerchristmas", "sysStringspecialtwofoodchristmas");
+    }
+
+    protected override void TimerEnded()
+    {
+        SaveData.instance.SetInt("specialdealofferonetimechristmas", 0);
     }
 }

@@ -160,7 +160,7 @@ namespace Tests
         }
 
         [Fact]
-        public void EventDealsShowTheirFirstDealAndItsCloseMovesTheProgressOn()
+        public void EventDealCountdownsEndLettingTheNextEventDealBeOffered()
         {
             Home();
             PlayerPrefs.SetInt("showchristmasdeal", 1);
@@ -169,7 +169,15 @@ namespace Tests
             Assert.Contains("deal5", Run("scene SpecialDeal add", "state"));
             Run("click SpecialDeal specialDealPopupClose", "wait 1");
             Assert.Equal(1, PlayerPrefs.GetInt("specialdealoffercloseoncechristmas"));
+            Assert.Equal(1, PlayerPrefs.GetInt("specialdealofferonetimechristmas"));
             Assert.Contains("eventDeal5", Run("scene SpecialDeals add", "state"));
+            Away("sysStringspecialtwofoodchristmas", 86400);
+            Run("pause", "resume");
+            Assert.Equal(0, PlayerPrefs.GetInt("specialdealofferonetimechristmas"));
+            Assert.Contains("deal6", Run("scene SpecialDeal add", "state"));
+            Run("click SpecialDeal specialDealPopupClose", "wait 1");
+            Assert.Equal(2, PlayerPrefs.GetInt("specialdealoffercloseoncechristmas"));
+            Assert.Contains("eventDeal6", Run("scene SpecialDeals add", "state"));
         }
 
         [Fact]
