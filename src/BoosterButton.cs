@@ -39,7 +39,6 @@ public class BoosterButton : MonoBehaviour
         button = GetComponent<Button>();
 
         button.onClick.AddListener(OnClick);
-        ItemCounter.refresh += Refresh;
         buyPanel.SetActive(false);
         transform.localScale = Vector2.one*0.7f;
 
@@ -53,6 +52,7 @@ public class BoosterButton : MonoBehaviour
 
     void OnEnable()
     {
+        ItemCounter.refresh += Refresh;
         Refresh();
 
     }

@@ -143,14 +143,17 @@ public class BuyFurnitureButton : MonoBehaviour
 			buyButton.SetActive(false);
 			watchVideoButton.SetActive(true);
 			numberOfAdsWatchedText.text = watchedAdsForThisItem + "/" + adsToWatch;
-			// Every 2 seconds this polls whether an ad is ready. Each UpdateItem call adds another
-			// repeating invoke.
+			// Every 2 seconds this polls whether an ad is ready. Each UpdateItem call restarts the
+			// one repeating invoke.
+			CancelInvoke("CheckIfAdIsAvailable");
 			InvokeRepeating("CheckIfAdIsAvailable", 2f, 2f);
 		}
 
-		// Unlock-all overrides the ad path and makes the item free.
+		// Unlock-all overrides the ad path, stops its poll and makes the item free.
 		if (GameConstants.UnlockAllPurchased == 1)
 		{
+			CancelInvoke("CheckIfAdIsAvailable");
+			adNotAvailable.SetActive(false);
 			buyButton.SetActive(true);
 			watchVideoButton.SetActive(false);
 			itemCost = 0;

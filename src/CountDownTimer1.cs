@@ -59,6 +59,7 @@ public class CountDownTimer1 : MonoBehaviour
                 {
                     if (UIManager.instance != null)
                         UIManager.instance.UpdateLives("0");
+                    remainingCounterValue = 0;
                 }
                 PlayerPrefs.SetInt("lifeonlyonce", 0);
             }
@@ -167,10 +168,12 @@ public class CountDownTimer1 : MonoBehaviour
     IEnumerator StartCounter()
     {
         // This coroutine reschedules itself and counts down one second at a time, saving the
-        // remaining time so a pause can resume from it.
+        // remaining time with its timestamp, so a resume or a regained focus takes off only the
+        // time since.
         yield return new WaitForSeconds(1);
         counterValue = counterValue - 1;
         PlayerPrefs.SetInt("lifestimerbuffer", counterValue);
+        PlayerPrefs.SetString("sysStringlifesbuffer", DateTime.Now.ToBinary().ToString());
         StartCoroutine("StartCounter");
     }
 

@@ -337,15 +337,16 @@ public class DontDestroy : MonoBehaviour
 				Prime31.AdMob.displayInterstitial ();
 			} else {
 
-				// Each call builds a fresh interstitial and overwrites the field, so callbacks
-				// from an older request still point at this shared field.
+				// Each call builds a fresh interstitial and overwrites the field; its load callback
+				// shows the ad of its own request.
 				interstitialAd = new AudienceNetwork.InterstitialAd (fbAdInterstitialIdAndroid);
+				AudienceNetwork.InterstitialAd requestedAd = interstitialAd;
 
 				interstitialAd.Register (gameObject);
 
 				interstitialAd.InterstitialAdDidLoad = delegate() {
 					Debug.Log ("Interstitial ad loaded.");
-					interstitialAd.Show ();
+					requestedAd.Show ();
 				};
 
 				interstitialAd.InterstitialAdDidFailWithError = delegate(string error) {
@@ -392,6 +393,7 @@ public class DontDestroy : MonoBehaviour
 				// This copy differs from ShowADInterstitialAd only in the placement and the Unity
 				// Ads fallback ("levelend").
 				interstitialAd = new AudienceNetwork.InterstitialAd (fbAdInterstitialIdAndroidMatchThree);
+				AudienceNetwork.InterstitialAd requestedAd = interstitialAd;
 
 				interstitialAd.Register (gameObject);
 
@@ -400,7 +402,7 @@ public class DontDestroy : MonoBehaviour
 				// Set delegates for when an ad finishes loading.
 				interstitialAd.InterstitialAdDidLoad = delegate() {
 					Debug.Log ("Interstitial ad loaded.");
-					interstitialAd.Show ();
+					requestedAd.Show ();
 				};
 
 				interstitialAd.InterstitialAdDidFailWithError = delegate(string error) {

@@ -29,9 +29,14 @@ public class FurniturePanel : MonoBehaviour
         // must match the method name exactly, because Invoke finds the method by name and a rename
         // would silently stop the call.
         Invoke("GotoPage", 0.2f);
-        // Asks for a rewarded ad one second after start and then every seven seconds while the
-        // panel runs. This keeps an ad requested for the ad-unlock buttons. The string name has
-        // the same rename risk as the Invoke above.
+    }
+    /// <summary>
+    /// Asks for a rewarded ad one second after each enable and then every seven seconds while the
+    /// panel is shown. This keeps an ad requested for the ad-unlock buttons. The string name has
+    /// the same rename risk as the Invoke in Start.
+    /// </summary>
+    void OnEnable()
+    {
         InvokeRepeating("RequestRewardedAd", 1f, 7f);
     }
     /// <summary>
@@ -44,8 +49,7 @@ public class FurniturePanel : MonoBehaviour
     }
     /// <summary>
     /// Stops the repeating ad request when the panel is disabled so no requests are made while it
-    /// is hidden. Start runs only once per component, so re-enabling the panel does not restart the
-    /// repeat; only the first enable schedules it.
+    /// is hidden; OnEnable starts it again.
     /// </summary>
     void OnDisable()
     {

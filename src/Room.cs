@@ -420,9 +420,9 @@ public class Room : MonoBehaviour, IPointerClickHandler, IPointerExitHandler, IP
     public void RemoveItemFromThisRoom(int itemId)
     {
         itemsCountInRoom--;
-        // The key is the room number followed by the new count, so room 2 with a count of 3
-        // deletes key "23"; different rooms and counts can produce the same key.
-        PlayerPrefs.DeleteKey(roomNum + "" + itemsCountInRoom);
+        // The key is the room number and the new count with a separator, so room 2 with a count of
+        // 3 deletes key "2_3", which no other room and count produce.
+        PlayerPrefs.DeleteKey(roomNum + "_" + itemsCountInRoom);
         PlayerPrefs.Save();
     }
 

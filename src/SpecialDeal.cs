@@ -534,7 +534,7 @@ public class SpecialDeal : MonoBehaviour
                             deal10.SetActive(false);
                             deal91.SetActive(true);
                             deal92.SetActive(false);
-                            deal91.transform.localPosition = new Vector3(0, 0, 0);
+                            deal91.transform.localPosition = new Vector3(0, 75, 0);
                         }
                         else
                         {
@@ -679,7 +679,7 @@ public class SpecialDeal : MonoBehaviour
                         deal10.SetActive(false);
                         deal91.SetActive(true);
                         deal92.SetActive(false);
-                        deal91.transform.localPosition = new Vector3(0, 0, 0);
+                        deal91.transform.localPosition = new Vector3(0, 75, 0);
                     }
                     else
                     {

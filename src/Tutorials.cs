@@ -131,8 +131,6 @@ public class Tutorials : MonoBehaviour
         UIManager.instance.bottomMainPanel.SetActive(false);
         UIManager.instance.topMainPanel.SetActive(false);
 
-        GameConstants.instance.BuyFurniture("Basic Desk_600");
-
         firstScroll.enabled = false;
         EditRoom.instance.ShowHideRevetButton(false);
 
@@ -140,14 +138,15 @@ public class Tutorials : MonoBehaviour
         // by this PlayerPrefs flag, so restarting before the tutorial is finished does not add a
         // second desk or reset coins.
         if (PlayerPrefs.GetInt("TutorialItemAdded", 0) != 1) {
+            GameConstants.instance.BuyFurniture("Basic Desk_600");
             GameConstants.Coins = 20000;
             PurchasedItemInfo purchasedItemInfo = new PurchasedItemInfo();
             string item = "Basic Desk_600";
             List<Item> list = tutorialRoom.allItems;
             purchasedItemInfo.itemName = "Basic Desk_600";
 
-            // The item id is taken from the inventory count right after the BuyFurniture call in
-            // Start, so each copy of the desk gets its own id.
+            // The item id is taken from the inventory count right after the BuyFurniture call
+            // above, so each copy of the desk gets its own id.
             purchasedItemInfo.itemId = GameConstants.instance.GetFurnitureCountInInventory("Basic Desk_600");
 
             print("item id : " + purchasedItemInfo.itemId);

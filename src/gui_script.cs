@@ -203,8 +203,8 @@ public class gui_script : MonoBehaviour
 		notificationPanel.SetActive (true);
         AudioManager.instance.PlayOneShot(AudioManager.AllSounds.FIVEMOVESLEFT);
 
-        // The notification always hides after 2 seconds; a second call within that window leaves
-        // two pending hides.
+        // The notification hides 2 seconds after the latest call; a pending hide is dropped.
+        CancelInvoke ("HideNotification");
         Invoke ("HideNotification", 2);
 	}
 
@@ -674,7 +674,7 @@ public class gui_script : MonoBehaviour
 	{
         CurrentUser.main[ItemID.coin] = CurrentUser.main[ItemID.coin] + 10;
         CurrentUser.main[ItemID.pearl] = CurrentUser.main[ItemID.pearl] + 10;
-        CurrentUser.main[ItemID.life] = CurrentUser.main[ItemID.life] + 10;
+        GameConstants.lifes = GameConstants.lifes + 10;
         CurrentUser.main[ItemID.tornado] = CurrentUser.main[ItemID.tornado] + 5;
 
         foreach(var x in MonoBehaviourAssistant<LevelAssistant>.main.designs)

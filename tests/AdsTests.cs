@@ -1,5 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -233,6 +234,13 @@ namespace Tests
             string state = Run("wait 2", "state");
             Assert.Contains("livesCountText: \"3\"", state);
             Assert.Contains("livesTimerText: \"29 : 5", state);
+            // The focus lost and back without a pause: the countdown ran on, so a second that
+            // passed while it counted is not taken off again.
+            int counted = CountDownTimer1.instance.counterValue;
+            Thread.Sleep(1100);
+            Run("wait 1");
+            Run(() => { Engine.ApplicationFocus(false); Engine.ApplicationFocus(true); });
+            Assert.Equal(counted - 1, CountDownTimer1.instance.counterValue);
             state = Run("wait 1805", "state");
             Assert.Contains("livesCountText: \"4\"", state);
             Assert.Contains("livesTimerText: \"29 : 5", state);

@@ -155,6 +155,8 @@ namespace Tests
             Assert.Equal(ItemID.glove, SessionInfo.current.mBooster.itemID);
             Assert.True(Booster("Magic Shuffle").buyPanel.activeSelf);
             Assert.Equal("150", Booster("Magic Shuffle").buyValue.text);
+            // Hidden and shown again, the button still follows the count.
+            Run("click \"BoosterButton[prefab=Magic Shuffle]\" SetActive false", "click \"BoosterButton[prefab=Magic Shuffle]\" SetActive true");
             string state = Run("click \"BoosterButton[prefab=Magic Shuffle]\" BuyBooster", "tap \"BoosterButton[prefab=Magic Ball]\"",
                 "click \"BoosterButton[prefab=Magic Ball]\" BuyBooster", "wait 0.3", "state");
             Assert.Equal(1, GameConstants.tornado);
@@ -246,7 +248,7 @@ namespace Tests
             Assert.Equal(120, CurrentUser.main[ItemID.coin]);
             Assert.Equal(19, SessionInfo.current.GetMovesCount());
             Assert.Equal(5, GameConstants.tornado);
-            Assert.Equal(5, CurrentUser.main[ItemID.life]);
+            Assert.Equal(15, CurrentUser.main[ItemID.life]);
             Assert.Contains("Level 2 started", Run("key Alpha2"));
         }
     }

@@ -181,6 +181,8 @@ namespace Tests
             OpenShop();
             Run("click Store ExitBuyFurniture", "click Store SetActive true", "wait 1");
             Assert.Equal(Scenes.Catalogue.Count, Scenes.AllComponents().OfType<BuyFurnitureButton>().Count());
+            // The reopened shop asks for rewarded ads again.
+            Assert.Contains("requesting ad", Run("wait 7"));
         }
 
         [Fact]
