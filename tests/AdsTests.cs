@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Ads, the in-app store, the deals and the timers (jobs 18 to 24).</summary>
+    /// <summary>Ads, the in-app store, the deals and the timers.</summary>
     public class AdsTests : PlayerTest
     {
         string Home() => Run("wait 6", "click MainMenu GoToOneHome", "wait 2", "click Tutorials DisableAllTutorial", "click UIManager ShowTopMainBar");

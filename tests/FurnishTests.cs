@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 14 to 16: placing furniture, arranging it, and rooms coming back after a restart.</summary>
+    /// <summary>Placing furniture, arranging it, and rooms coming back after a restart.</summary>
     public class FurnishTests : PlayerTest
     {
         // Screen points with the camera on room 0 at size 6.5: inside, outside, over the Restricted area.
