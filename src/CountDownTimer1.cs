@@ -35,7 +35,7 @@ public class CountDownTimer1 : MonoBehaviour
     void Start()
     {
         // Devices reporting under 2100 MB run the tick every 2 seconds instead of every frame.
-        if (SystemInfo.systemMemorySize < 2100)
+        if (SystemInfo.systemMemorySize < GameConstants.lowEndDeviceMemorySize)
             isRamLessThan2GB = true;
         
         activatetimer = true;

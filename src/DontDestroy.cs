@@ -96,7 +96,7 @@ public class DontDestroy : MonoBehaviour
 		// Memory is in megabytes; below 2100 the resolution drops to 70%, so 1080x1920 becomes
 		// 756x1344. Both branches are the same, so the flag changes nothing, and larger devices
 		// are never touched.
-		if (SystemInfo.systemMemorySize < 2100) {
+		if (SystemInfo.systemMemorySize < GameConstants.lowEndDeviceMemorySize) {
 			if (!native) {
 				Screen.SetResolution ((int)(originalScreenWidth * 0.7f), (int)(originalScreenHeight * 0.7f), true, 15);
 			} else {
@@ -117,8 +117,7 @@ public class DontDestroy : MonoBehaviour
 
 	public string GetCurrentRoom ()
 	{
-		string room = GameRoom.instance.currentSelectedRoom.roomName;
-		return room;
+		return GameRoom.instance.currentSelectedRoom.roomName;
 	}
 
 	// Use this for initialization
@@ -126,7 +125,7 @@ public class DontDestroy : MonoBehaviour
 	{
 		// The same 2100 MB threshold as SetResolution, so low-memory devices get both the smaller
 		// screen and 30 fps.
-		if (SystemInfo.systemMemorySize < 2100) {
+		if (SystemInfo.systemMemorySize < GameConstants.lowEndDeviceMemorySize) {
 			Application.targetFrameRate = 30;
 		} else {
 			Application.targetFrameRate = 60;
@@ -136,13 +135,13 @@ public class DontDestroy : MonoBehaviour
 
 		// Each launch adds one to this counter, stored apart from the GameConstants counters used
 		// by the ad checks.
-		int count = SaveData.instance.GetInt ("reviewgamelaunchoffer", 0);
-		count++;
-		SaveData.instance.SetInt ("reviewgamelaunchoffer", count);
+		int reviewLaunchCount = SaveData.instance.GetInt ("reviewgamelaunchoffer", 0);
+		reviewLaunchCount++;
+		SaveData.instance.SetInt ("reviewgamelaunchoffer", reviewLaunchCount);
 
-		int count2 = SaveData.instance.GetInt ("specialdealoffer", 0);
-		count2++;
-		SaveData.instance.SetInt ("specialdealoffer", count2);
+		int specialDealLaunchCount = SaveData.instance.GetInt ("specialdealoffer", 0);
+		specialDealLaunchCount++;
+		SaveData.instance.SetInt ("specialdealoffer", specialDealLaunchCount);
 
 		Prime31.IAP.init ("YOUR_STORE_LICENSE_KEY");
 
@@ -232,9 +231,9 @@ public class DontDestroy : MonoBehaviour
 
 	void ChangeColors ()
 	{
-		int asd = UnityEngine.Random.Range (0, 6);
-		PlayerPrefs.SetInt ("ChangeColor", asd);
-		FindObjectOfType<BGChanger> ().ChangeBg (asd);
+		int colorIndex = UnityEngine.Random.Range (0, 6);
+		PlayerPrefs.SetInt ("ChangeColor", colorIndex);
+		FindObjectOfType<BGChanger> ().ChangeBg (colorIndex);
 	}
 
 	public void LoadBanner ()
@@ -443,9 +442,7 @@ public class DontDestroy : MonoBehaviour
 				// built, shown and rewarded only if that callback fires again, so a loaded ad is
 				// not shown at once by this call.
 				rewardedVideoAd.RewardedVideoAdDidLoad = delegate() {
-					AudienceNetwork.RewardedVideoAd newAd = new AudienceNetwork.RewardedVideoAd (fbAdRewardedIdAndroid);
-
-					this.rewardedVideoAd = newAd;
+					this.rewardedVideoAd = new AudienceNetwork.RewardedVideoAd (fbAdRewardedIdAndroid);
 
 					this.rewardedVideoAd.Register (gameObject);
 
@@ -471,7 +468,7 @@ public class DontDestroy : MonoBehaviour
 						// out of three: after the first view it reads "2 / 3", and after a fourth
 						// it reads "-1 / 3" because nothing caps the count.
 						if (UIManager.instance != null) {
-							UIManager.instance.watchAdPanelText.text = (3 - SaveData.instance.GetInt ("AdsRemainingToShow", 0) + " / 3").ToString ();
+							UIManager.instance.watchAdPanelText.text = 3 - SaveData.instance.GetInt ("AdsRemainingToShow", 0) + " / 3";
 						}
 
 						// The cooldown starts only when three views have been counted and no
@@ -483,14 +480,14 @@ public class DontDestroy : MonoBehaviour
 							// 86400 seconds is a full day; the same value is written to both the
 							// on-screen timer and the saved buffer so they count down from the
 							// same start.
-							CountDownTimer2.instance.counterValue = 86400;
+							CountDownTimer2.instance.counterValue = GameConstants.timerValue86400;
 							CountDownTimer2.instance.activatetimer = true;
 
 							// The current local time is stored as DateTime.ToBinary so the elapsed
 							// cooldown can be rebuilt after a restart; the string must be parsed
 							// with long.Parse and DateTime.FromBinary.
 							SaveData.instance.SetString ("sysStringwatchadbuffer", System.DateTime.Now.ToBinary ().ToString ());
-							SaveData.instance.SetInt ("watchadtimerbuffer", 86400);									
+							SaveData.instance.SetInt ("watchadtimerbuffer", GameConstants.timerValue86400);									
 						}	
 					};
 				};
@@ -507,9 +504,7 @@ public class DontDestroy : MonoBehaviour
 
 	public void showRewardedAdVideoLevelComplete ()
 	{
-		AudienceNetwork.RewardedVideoAd newAd = new AudienceNetwork.RewardedVideoAd (fbAdRewardedIdAndroid);
-
-		this.rewardedVideoAd = newAd;
+		this.rewardedVideoAd = new AudienceNetwork.RewardedVideoAd (fbAdRewardedIdAndroid);
 
 		this.rewardedVideoAd.Register (gameObject);
 
@@ -557,16 +552,16 @@ public class DontDestroy : MonoBehaviour
 			SaveData.instance.SetInt ("AdsRemainingToShow", SaveData.instance.GetInt ("AdsRemainingToShow", 0) + 1);
 
 			if (UIManager.instance != null) {
-				UIManager.instance.watchAdPanelText.text = (3 - SaveData.instance.GetInt ("AdsRemainingToShow", 0) + " / 3").ToString ();
+				UIManager.instance.watchAdPanelText.text = 3 - SaveData.instance.GetInt ("AdsRemainingToShow", 0) + " / 3";
 			}
 
 			if (SaveData.instance.GetInt ("AdsRemainingToShow", 0) >= 3 && SaveData.instance.GetInt ("watchadtimerbuffer", 0) <= 0) {
 
-				CountDownTimer2.instance.counterValue = 86400;
+				CountDownTimer2.instance.counterValue = GameConstants.timerValue86400;
 				CountDownTimer2.instance.activatetimer = true;
 
 				SaveData.instance.SetString ("sysStringwatchadbuffer", System.DateTime.Now.ToBinary ().ToString ());
-				SaveData.instance.SetInt ("watchadtimerbuffer", 86400);
+				SaveData.instance.SetInt ("watchadtimerbuffer", GameConstants.timerValue86400);
 			}	
 			break;
 		case ShowResult.Skipped:
@@ -706,7 +701,7 @@ public class DontDestroy : MonoBehaviour
 				// collected freebie
 
 				UIManager.instance.gemsValueText.text = GameConstants.Gems.ToString ();
-				UIManager.instance.watchAdPanelText.text = (3 - SaveData.instance.GetInt ("AdsRemainingToShow", 0) + " / 3").ToString ();
+				UIManager.instance.watchAdPanelText.text = 3 - SaveData.instance.GetInt ("AdsRemainingToShow", 0) + " / 3";
 			}
 
 			if (SaveData.instance.GetInt ("AdsRemainingToShow", 0) >= 3 && SaveData.instance.GetInt ("watchadtimerbuffer", 0) <= 0) {

@@ -429,7 +429,7 @@ public class gui_script : MonoBehaviour
         // Devices with less than 2100 MB of memory go through the Loading scene with async
         // activation, while others load GameRoom directly. The level scene is kept until
         // LoadSceneMain replaces it, since that coroutine runs on this object.
-        if (SystemInfo.systemMemorySize < 2100)
+        if (SystemInfo.systemMemorySize < GameConstants.lowEndDeviceMemorySize)
         {
             StartCoroutine("LoadSceneMain");
         }
@@ -469,7 +469,7 @@ public class gui_script : MonoBehaviour
 
     public void ExitToRoom()
     {
-        if (SystemInfo.systemMemorySize < 2100)
+        if (SystemInfo.systemMemorySize < GameConstants.lowEndDeviceMemorySize)
         {
             StartCoroutine("LoadSceneMain");
         }
@@ -549,40 +549,40 @@ public class gui_script : MonoBehaviour
         {
 
             // Int Random.Range excludes the upper bound, so 550..620 yields 550 through 619.
-            case int a when(a >= 0 && a <= 21):
+            case int level when (level >= 0 && level <= 21):
                 CoinsEarned = UnityEngine.Random.Range(550, 620);
                 break;
-            case int a when (a >= 22 && a <= 46):
+            case int level when (level >= 22 && level <= 46):
                 CoinsEarned = UnityEngine.Random.Range(555, 625);
                 break;
-            case int a when (a >= 47 && a <= 81):
+            case int level when (level >= 47 && level <= 81):
                 CoinsEarned = UnityEngine.Random.Range(560, 630);
                 break;
-            case int a when (a >= 82 && a <= 104):
+            case int level when (level >= 82 && level <= 104):
                 CoinsEarned = UnityEngine.Random.Range(565, 635);
                 break;
-            case int a when (a >= 105 && a <= 140):
+            case int level when (level >= 105 && level <= 140):
                 CoinsEarned = UnityEngine.Random.Range(570, 640);
                 break;
-            case int a when (a >= 141 && a <= 173):
+            case int level when (level >= 141 && level <= 173):
                 CoinsEarned = UnityEngine.Random.Range(575, 645);
                 break;
-            case int a when (a >= 174 && a <= 209):
+            case int level when (level >= 174 && level <= 209):
                 CoinsEarned = UnityEngine.Random.Range(580, 650);
                 break;
-            case int a when (a >= 210 && a <= 239):
+            case int level when (level >= 210 && level <= 239):
                 CoinsEarned = UnityEngine.Random.Range(585, 655);
                 break;
-            case int a when (a >= 240 && a <= 272):
+            case int level when (level >= 240 && level <= 272):
                 CoinsEarned = UnityEngine.Random.Range(590, 660);
                 break;
-            case int a when (a >= 273 && a <= 299):
+            case int level when (level >= 273 && level <= 299):
                 CoinsEarned = UnityEngine.Random.Range(595, 665);
                 break;
-            case int a when (a >= 300 && a <= 332):
+            case int level when (level >= 300 && level <= 332):
                 CoinsEarned = UnityEngine.Random.Range(600, 670);
                 break;
-            case int a when (a >= 333 && a <= GameConstants.maxNumberOfMatch3Levels):
+            case int level when (level >= 333 && level <= GameConstants.maxNumberOfMatch3Levels):
                 CoinsEarned = UnityEngine.Random.Range(605, 675);
                 break;
             default:
@@ -677,12 +677,12 @@ public class gui_script : MonoBehaviour
         GameConstants.lifes = GameConstants.lifes + 10;
         CurrentUser.main[ItemID.tornado] = CurrentUser.main[ItemID.tornado] + 5;
 
-        foreach(var x in MonoBehaviourAssistant<LevelAssistant>.main.designs)
+        foreach(var design in MonoBehaviourAssistant<LevelAssistant>.main.designs)
         {
-            CurrentUser.main.UpdateLevelStatistic(x.number, (x1) =>
+            CurrentUser.main.UpdateLevelStatistic(design.number, (statistic) =>
             {
-                if(!x1.complete)
-                    x1.bestScore = 1;
+                if(!statistic.complete)
+                    statistic.bestScore = 1;
             });
         }
         UserUtils.WriteProfileOnDevice (CurrentUser.main);
