@@ -61,13 +61,13 @@ public class AddFurnitureButton : MonoBehaviour {
             pii.itemId = GameConstants.instance.GetFurnitureCount(itemSprite.name);
            
 
-            List<int> intAllSimilarItems = new List<int>();
+            List<int> similarItemIds = new List<int>();
 
             for(int i = 0; i < allSimilarItems.Count; i++)
             {
 
                 print("similar items id " + allSimilarItems[i].itemId);
-                intAllSimilarItems.Add(allSimilarItems[i].itemId);
+                similarItemIds.Add(allSimilarItems[i].itemId);
                 
             }
 
@@ -75,7 +75,7 @@ public class AddFurnitureButton : MonoBehaviour {
             // 3 placed and a count of 3, the new id is 2.
             for (int i = 1; i <= numberOfFurnitureCount; i++)
             {
-                if (!intAllSimilarItems.Contains(i))
+                if (!similarItemIds.Contains(i))
                 {
                     pii.itemId = i;
                     break;
@@ -109,12 +109,12 @@ public class AddFurnitureButton : MonoBehaviour {
 			EditRoom.instance.AlignEditButtons(true);
 
 			if (newItem.GetComponent<Item> ().isWall) {
-				string FindWall = string.Empty;
+				string oldWallName = string.Empty;
 
 				// If several walls exist, only the name of the last one is kept.
 				for (int i = 0; i < currItems.Count; i++) {
 					if (currItems [i].isWall) {
-						FindWall = currItems [i].thisItem.itemName;
+						oldWallName = currItems [i].thisItem.itemName;
 					}
 				}
 
@@ -123,35 +123,35 @@ public class AddFurnitureButton : MonoBehaviour {
 				// Every item sharing that name is removed; RemoveAt shifts the list, so an item
 				// directly after a removed match is skipped.
 				for (int i = 0; i < GameRoom.instance.currentSelectedRoom.allItems.Count; i++) {
-					if (GameRoom.instance.currentSelectedRoom.allItems [i].thisItem.itemName == FindWall) {
+					if (GameRoom.instance.currentSelectedRoom.allItems [i].thisItem.itemName == oldWallName) {
 						Destroy (GameRoom.instance.currentSelectedRoom.allItems [i].gameObject);
 						// A room id of -1 marks the saved item as unplaced before it goes back to
 						// inventory.
 						GameRoom.instance.currentSelectedRoom.allItems [i].thisItem.roomId = -1;
 						GameRoom.instance.currentSelectedRoom.allItems [i].thisItem.SavePurchasedItem ();
 						GameRoom.instance.currentSelectedRoom.allItems.RemoveAt (i);
-						GameConstants.instance.AddFurnitureToInventory (FindWall);
+						GameConstants.instance.AddFurnitureToInventory (oldWallName);
 						EditRoom.instance.RefreshButtons ();
 					}
 				}
 			} else if (newItem.GetComponent<Item> ().isFloor) {
-				string FindFloor = string.Empty;
+				string oldFloorName = string.Empty;
 
 				for (int i = 0; i < currItems.Count; i++) {
 					if (currItems [i].isFloor) {
-						FindFloor = currItems [i].thisItem.itemName;
+						oldFloorName = currItems [i].thisItem.itemName;
 					}
 				}
 
 				EditRoom.instance.AlignEditButtons (false);
 
 				for (int i = 0; i < GameRoom.instance.currentSelectedRoom.allItems.Count; i++) {
-					if (GameRoom.instance.currentSelectedRoom.allItems [i].thisItem.itemName == FindFloor) {
+					if (GameRoom.instance.currentSelectedRoom.allItems [i].thisItem.itemName == oldFloorName) {
 						Destroy (GameRoom.instance.currentSelectedRoom.allItems [i].gameObject);
 						GameRoom.instance.currentSelectedRoom.allItems [i].thisItem.roomId = -1;
 						GameRoom.instance.currentSelectedRoom.allItems [i].thisItem.SavePurchasedItem ();
 						GameRoom.instance.currentSelectedRoom.allItems.RemoveAt (i);
-						GameConstants.instance.AddFurnitureToInventory (FindFloor);
+						GameConstants.instance.AddFurnitureToInventory (oldFloorName);
 						EditRoom.instance.RefreshButtons ();
 					}
 				}

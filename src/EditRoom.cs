@@ -15,7 +15,7 @@ public class EditRoom : MonoBehaviour
     public GameObject backButton, roomNameBox;
     public RectTransform layerUpButton, layerDownButton, removeItemButton, rotateButton;
     public GameObject revertButton,acceptButton;
-    private int itemsPlacedCount = 0;
+    private int addButtonsCount = 0;
     int UpCounterForTutorial = 0;
 
     private void Awake()
@@ -68,7 +68,7 @@ public class EditRoom : MonoBehaviour
     /// </summary>
     public void RefreshButtons()
     {
-        itemsPlacedCount = 0;
+        addButtonsCount = 0;
         if (ItemInventory.instance == null)
             return;
         // Old buttons are destroyed before the list is rebuilt, so each refresh leaves exactly one
@@ -90,11 +90,11 @@ public class EditRoom : MonoBehaviour
             {
                 // Item ids run from 1 to the stored furniture count, so a count of 3 reads the
                 // saved records for ids 1, 2 and 3.
-                for (int l = 1; l <= itemcount; l++)
+                for (int itemId = 1; itemId <= itemcount; itemId++)
                 {
                     PurchasedItemInfo pi = new PurchasedItemInfo();
                     pi.itemName = ItemInventory.instance.allItems[i].itemName;
-                    pi.itemId = l;
+                    pi.itemId = itemId;
                     pi.GetPurchasedItem();
 
                     if (pi.roomId > -1)
@@ -123,7 +123,7 @@ public class EditRoom : MonoBehaviour
             // inventory. Its badge shows the inventory count, not the owned total.
             if (itemcount > 0 && GameConstants.instance.GetFurnitureCountInInventory(ItemInventory.instance.allItems[i].itemName) > 0)
             {
-                itemsPlacedCount++;
+                addButtonsCount++;
                 GameObject g = Instantiate(addItemButton, buttonContainer);
                 AddFurnitureButton fb = g.GetComponent<AddFurnitureButton>();
                 fb.itemSprite = GetImageFromResourcesByName(ItemInventory.instance.allItems[i].itemName);
@@ -146,8 +146,7 @@ public class EditRoom : MonoBehaviour
     }
     Sprite GetImageFromResourcesByName (string name)
     {
-        Sprite s = Resources.Load<Sprite>(name);
-        return s;
+        return Resources.Load<Sprite>(name);
     }
     void Update()
     {
@@ -201,10 +200,10 @@ public class EditRoom : MonoBehaviour
         {                     
             if (GameRoom.instance.currentSelectedItem != null)
             {
-                int currentLayerCounter = GameRoom.instance.currentSelectedItem.thisItem.layerID;
+                int currentLayer = GameRoom.instance.currentSelectedItem.thisItem.layerID;
                 // An item already at or above the room's item count cannot go higher. For example,
                 // with 4 items, layer 4 stops here.
-                if (currentLayerCounter >= itemsCount )
+                if (currentLayer >= itemsCount )
                 {                    
                     return;
                 }
@@ -212,16 +211,16 @@ public class EditRoom : MonoBehaviour
                 {
                     // Every item on the target layer is shifted down by one to take the selected
                     // item's old place, so the two items swap.
-                    if (GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID == currentLayerCounter + 1)
+                    if (GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID == currentLayer + 1)
                     {
                         GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID -= 1;
-                        GameRoom.instance.currentSelectedRoom.allItems[i].GetComponent<Item>().layerId = GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID;
+                        GameRoom.instance.currentSelectedRoom.allItems[i].layerId = GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID;
                         GameRoom.instance.currentSelectedRoom.allItems[i].UpdateItem();
                     }
                 }
-                GameRoom.instance.currentSelectedItem.thisItem.layerID = currentLayerCounter + 1;
-                GameRoom.instance.currentSelectedItem.GetComponent<Item>().layerId = GameRoom.instance.currentSelectedItem.thisItem.layerID;
-                GameRoom.instance.currentSelectedItem.GetComponent<Item>().UpdateItem();
+                GameRoom.instance.currentSelectedItem.thisItem.layerID = currentLayer + 1;
+                GameRoom.instance.currentSelectedItem.layerId = GameRoom.instance.currentSelectedItem.thisItem.layerID;
+                GameRoom.instance.currentSelectedItem.UpdateItem();
                 if (GameConstants.tutorialOn)
                 {
                     Tutorials.instance.ShowTutorialDrag();
@@ -240,25 +239,25 @@ public class EditRoom : MonoBehaviour
         {
             if (GameRoom.instance.currentSelectedItem != null)
             {
-                int currentLayerCounter = GameRoom.instance.currentSelectedItem.thisItem.layerID;
+                int currentLayer = GameRoom.instance.currentSelectedItem.thisItem.layerID;
                 // The bottom check runs before the move, so an item on layer 0 can still move to
                 // -1.
-                if (currentLayerCounter < 0)
+                if (currentLayer < 0)
                 {                    
                     return;
                 }
                 for (int i = 0; i < itemsCount; i++)
                 {
-                    if (GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID == currentLayerCounter - 1)
+                    if (GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID == currentLayer - 1)
                     {
                         GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID += 1;
-                        GameRoom.instance.currentSelectedRoom.allItems[i].GetComponent<Item>().layerId = GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID;
+                        GameRoom.instance.currentSelectedRoom.allItems[i].layerId = GameRoom.instance.currentSelectedRoom.allItems[i].thisItem.layerID;
                         GameRoom.instance.currentSelectedRoom.allItems[i].UpdateItem();
                     }
                 }
-                GameRoom.instance.currentSelectedItem.thisItem.layerID = currentLayerCounter - 1;
-                GameRoom.instance.currentSelectedItem.GetComponent<Item>().layerId = GameRoom.instance.currentSelectedItem.thisItem.layerID;
-                GameRoom.instance.currentSelectedItem.GetComponent<Item>().UpdateItem();
+                GameRoom.instance.currentSelectedItem.thisItem.layerID = currentLayer - 1;
+                GameRoom.instance.currentSelectedItem.layerId = GameRoom.instance.currentSelectedItem.thisItem.layerID;
+                GameRoom.instance.currentSelectedItem.UpdateItem();
             }
         }   
         
@@ -305,7 +304,7 @@ public class EditRoom : MonoBehaviour
                 }
             }
 
-            GameRoom.instance.currentSelectedItem.GetComponent<Item>().UpdateItem();
+            GameRoom.instance.currentSelectedItem.UpdateItem();
             ShowHideRevetButton(true);
         }
     }

@@ -487,25 +487,25 @@ public class Room : MonoBehaviour, IPointerClickHandler, IPointerExitHandler, IP
 			return PlayerPrefs.GetString (roomNum + "roomName", "Untitled");
 		}
 	}
-	bool isVisibleBeforeScrenshot;
-	public void HideObjectsForScreenshot(bool hide)
+	bool wasVisibleBeforeScreenshot;
+	public void HideObjectsForScreenshot(bool restore)
 	{
-		// A hide value of false is the call that hides: it saves the button's visibility and then
-		// hides it. True restores it only if it was visible before.
-		if (hide == false)
+		// A restore value of false is the call that hides: it saves the button's visibility and
+		// then hides it. True restores it only if it was visible before.
+		if (restore == false)
 		{
 			if (renameButton.gameObject.activeSelf)
 			{
-				isVisibleBeforeScrenshot = true;
+				wasVisibleBeforeScreenshot = true;
 			}
 			else
 			{
-				isVisibleBeforeScrenshot = false;
+				wasVisibleBeforeScreenshot = false;
 			}
 			renameButton.gameObject.SetActive (false);
 
 		}
-		else if (isVisibleBeforeScrenshot)
+		else if (wasVisibleBeforeScreenshot)
 		{
 			renameButton.gameObject.SetActive (true);
 		}

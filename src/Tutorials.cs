@@ -141,8 +141,6 @@ public class Tutorials : MonoBehaviour
             GameConstants.instance.BuyFurniture("Basic Desk_600");
             GameConstants.Coins = 20000;
             PurchasedItemInfo purchasedItemInfo = new PurchasedItemInfo();
-            string item = "Basic Desk_600";
-            List<Item> list = tutorialRoom.allItems;
             purchasedItemInfo.itemName = "Basic Desk_600";
 
             // The item id is taken from the inventory count right after the BuyFurniture call
@@ -159,11 +157,11 @@ public class Tutorials : MonoBehaviour
             GameConstants.instance.AddFurnitureToRoom("Basic Desk_600");
             // The prefab is loaded by the same name it was saved under, so the name string and the
             // Resources path must stay in step.
-            GameObject gameObject2 = (GameObject)Object.Instantiate(Resources.Load("Prefabs/" + "Basic Desk_600"), GameRoom.instance.allRooms[GameConstants.CurrentSelectedRoom].transform);
-            gameObject2.GetComponent<Item>().thisItem = purchasedItemInfo;
-            gameObject2.GetComponent<Item>().layerId = purchasedItemInfo.layerID;
+            GameObject desk = (GameObject)Object.Instantiate(Resources.Load("Prefabs/" + "Basic Desk_600"), GameRoom.instance.allRooms[GameConstants.CurrentSelectedRoom].transform);
+            desk.GetComponent<Item>().thisItem = purchasedItemInfo;
+            desk.GetComponent<Item>().layerId = purchasedItemInfo.layerID;
 
-            gameObject2.GetComponent<Item>().UpdateItem();
+            desk.GetComponent<Item>().UpdateItem();
             EditRoom.instance.AlignEditButtons(true);
             PlayerPrefs.SetInt("TutorialItemAdded", 1);
         }
@@ -273,16 +271,15 @@ public class Tutorials : MonoBehaviour
     }
 
     /// <summary>
-    /// Eases the main camera's orthographic size from num to `to`; the from argument is not read.
+    /// Eases the main camera's orthographic size from startSize to `to`; the from argument is not read.
     /// </summary>
-    public IEnumerator MoveToNumber(float num,float from,float to, float timeToMove)
+    public IEnumerator MoveToNumber(float startSize,float from,float to, float timeToMove)
     {
-        var currentPos = num;
         var t = 0f;
         while (t < 1)
         {
             t += Time.deltaTime / timeToMove;
-            Camera.main.orthographicSize = Mathf.Lerp(currentPos, to, t);
+            Camera.main.orthographicSize = Mathf.Lerp(startSize, to, t);
             yield return null;
         }
     }
@@ -299,10 +296,9 @@ public class Tutorials : MonoBehaviour
         Vector3 pos = GameRoom.instance.allRooms[0].transform.position;
         pos.z = Camera.main.transform.position.z;
         StartCoroutine(MoveToPosition(Camera.main.transform, pos, 1f));
-        float num = 25f;
         // Zooms to size 7 while panning to the first room, both over one second; the rename box
         // opens after two seconds, once both have finished.
-        StartCoroutine(MoveToNumber(Camera.main.orthographicSize,num,7f, 1f));
+        StartCoroutine(MoveToNumber(Camera.main.orthographicSize,25f,7f, 1f));
         Invoke("ShowRenameInvoke", 2f);
 
 
