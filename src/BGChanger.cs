@@ -12,36 +12,34 @@ public class BGChanger : MonoBehaviour
 	public Image[] bgsMainMenu;
 	public Color[] bgMatchColors;
 	public Image storePanelImage;
-	int ran;
+	int savedColorIndex;
 
 	void Start()
 	{
-		ran = PlayerPrefs.GetInt("ChangeColor",0);
-        ChangeBg(ran);
+		savedColorIndex = PlayerPrefs.GetInt("ChangeColor",0);
+        ChangeBg(savedColorIndex);
 	}
 
 	void Update() 
 	{
 		if (Input.GetKeyDown(KeyCode.Y)) 
 		{
-			ChangeBg (ran);
+			ChangeBg (savedColorIndex);
 		}
 	}
 
 	public void ChangeBg(int colorNum)
 	{
-		int colorID = colorNum;
-
 		if (GameRoom.instance != null)
 		{
 			// colorNum indexes allBgs and bgMatchColors directly, so both arrays must have an
 			// entry for every saved value.
-			BG.sprite = allBgs[colorID];
-			storePanelImage.sprite = allBgs[colorID];
+			BG.sprite = allBgs[colorNum];
+			storePanelImage.sprite = allBgs[colorNum];
 
 			for (int i = 0; i < bgsOthers.Length; i++)
 			{
-				bgsOthers[i].color = bgMatchColors[colorID];
+				bgsOthers[i].color = bgMatchColors[colorNum];
 			}
 		}
 
@@ -51,7 +49,7 @@ public class BGChanger : MonoBehaviour
 		{
 			for (int i = 0; i < bgsMainMenu.Length; i++)
             {
-				bgsMainMenu[i].sprite = allBgs[colorID];
+				bgsMainMenu[i].sprite = allBgs[colorNum];
 			} 
 		}
 	}

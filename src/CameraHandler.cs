@@ -18,11 +18,8 @@ public class CameraHandler : MonoBehaviour
     /// </summary>
     private static readonly float ZoomSpeedTouch = 0.1f;
     private static readonly float ZoomSpeedMouse = 5f;
-    /// <summary>
-    /// BoundsZ clamps the camera's y axis, because panning moves in world x/y.
-    /// </summary>
     private static readonly float[] BoundsX = new float[] { -10f, 10f };
-    private static readonly float[] BoundsZ = new float[] { -18f, 18f };
+    private static readonly float[] BoundsY = new float[] { -18f, 18f };
     private static readonly float[] ZoomBounds = new float[] { 3f, 25f };
 	[HideInInspector]
 	public bool cameraActive;
@@ -175,7 +172,7 @@ public class CameraHandler : MonoBehaviour
 
         Vector3 pos = transform.position;
         pos.x = Mathf.Clamp(transform.position.x, BoundsX[0], BoundsX[1]);
-        pos.y = Mathf.Clamp(transform.position.y, BoundsZ[0], BoundsZ[1]);
+        pos.y = Mathf.Clamp(transform.position.y, BoundsY[0], BoundsY[1]);
         transform.position = pos;
 
         lastPanPosition = newPanPosition;

@@ -58,14 +58,14 @@ public class MainMenu : MonoBehaviour
         AudioManager.instance.PlayMusic(AudioManager.AllMusics.ROOM);
         loadingRoom.sprite = loadingRoomSprites[Random.Range(0, loadingRoomSprites.Length)];
 
-        float currentSreenWidth = Screen.width;
-        float currentSreenHeight = Screen.height;
+        float screenWidth = Screen.width;
+        float screenHeight = Screen.height;
 
         float ratio;
 
         // Height over width; for example 2340 by 1080 gives about 2.17, which is above 1.9 and
         // triggers the tall-screen offset.
-        ratio = currentSreenHeight / currentSreenWidth;
+        ratio = screenHeight / screenWidth;
       
         if(ratio>1.9f)
         loadingRoom.GetComponent<RectTransform> ().anchoredPosition  = new Vector2(0,-771);
@@ -172,10 +172,10 @@ public class MainMenu : MonoBehaviour
 
     public void Screenshot()
     {
-        StartCoroutine(SaveAndShare());
+        StartCoroutine(SaveScreenshot());
     }
 
-    IEnumerator SaveAndShare()
+    IEnumerator SaveScreenshot()
     {
         // The secondary background is shown only for the single captured frame.
         secondaryBG.SetActive(true);
@@ -195,7 +195,7 @@ public class MainMenu : MonoBehaviour
     public void Share()
     {
         print(Application.persistentDataPath);
-        // Relies on Intro.png written by SaveAndShare; if the capture never ran, the share points
+        // Relies on Intro.png written by SaveScreenshot; if the capture never ran, the share points
         // at a missing file.
         string imgPath = Application.persistentDataPath + "/Intro.png";
         Prime31.EtceteraAndroid.shareWithNativeShareIntent("Check out this awesome game My Room Design! You'll love it! - http://links.example/myroomdesign", string.Empty, "Share", imgPath);

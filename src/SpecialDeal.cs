@@ -1567,8 +1567,8 @@ public class SpecialDeal : MonoBehaviour
                     if (gui_script.ins != null) { gui_script.ins.UpdateTopMainPanelOnAdRemoved(); }
                     DontDestroy.instance.DestroyBanner();
                     GameConstants.UnlockAllPurchased = 1;
-                    BuyFurnitureButton[] allItems = FindObjectsOfType<BuyFurnitureButton>();
-                    for (int i = 0; i < allItems.Length; i++) { allItems[i].UpdateItem(); }
+                    BuyFurnitureButton[] furnitureButtons = FindObjectsOfType<BuyFurnitureButton>();
+                    for (int i = 0; i < furnitureButtons.Length; i++) { furnitureButtons[i].UpdateItem(); }
                     youPurchasedNoAdsPopup.SetActive(true);
                     purchaseText.GetComponent<I2.Loc.Localize>().Term = "craziestDeal";
                     storePanel.SetActive(false);
@@ -1807,8 +1807,8 @@ public class SpecialDeal : MonoBehaviour
                     if (gui_script.ins != null) { gui_script.ins.UpdateTopMainPanelOnAdRemoved(); }
                     DontDestroy.instance.DestroyBanner();
                     GameConstants.UnlockAllPurchased = 1;
-                    BuyFurnitureButton[] allItems = FindObjectsOfType<BuyFurnitureButton>();
-                    for (int i = 0; i < allItems.Length; i++) { allItems[i].UpdateItem(); }
+                    BuyFurnitureButton[] furnitureButtons = FindObjectsOfType<BuyFurnitureButton>();
+                    for (int i = 0; i < furnitureButtons.Length; i++) { furnitureButtons[i].UpdateItem(); }
                     youPurchasedNoAdsPopup.SetActive(true);
                     purchaseText.GetComponent<I2.Loc.Localize>().Term = "craziestDeal";
                     storePanel.SetActive(false);

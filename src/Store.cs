@@ -27,7 +27,7 @@ public class Store : MonoBehaviour
     public Slider xpSlider;
     public Text xpLevelText;
     #endregion
-    CameraHandler cam;
+    CameraHandler cameraHandler;
 
     public RectTransform topMainPanel;
 
@@ -48,7 +48,7 @@ public class Store : MonoBehaviour
 
         if(Camera.main != null)
         {
-            cam = Camera.main.GetComponent<CameraHandler>();
+            cameraHandler = Camera.main.GetComponent<CameraHandler>();
         }
     }
 
@@ -75,26 +75,26 @@ public class Store : MonoBehaviour
             ShowFurnitureTab();
         }
 
-        if(cam == null && Camera.main != null)
+        if(cameraHandler == null && Camera.main != null)
         {
-            cam = Camera.main.GetComponent<CameraHandler>();
+            cameraHandler = Camera.main.GetComponent<CameraHandler>();
         }
 
         // Camera input is switched off while the store is open so drags on the panels do not move
         // the room camera.
-        if (cam != null)
+        if (cameraHandler != null)
         {
             // Saves the camera flag so OnDisable restores whatever it was before the store opened,
             // instead of forcing it on.
-            oldCamState = cam.cameraActive;
-            cam.cameraActive = false;
+            oldCamState = cameraHandler.cameraActive;
+            cameraHandler.cameraActive = false;
         }
     }
 
     private void OnDisable()
     {
-        if (cam != null)
-            cam.cameraActive = oldCamState;
+        if (cameraHandler != null)
+            cameraHandler.cameraActive = oldCamState;
     }
 
     public void UpdateCoinsAndGems()
@@ -136,7 +136,7 @@ public class Store : MonoBehaviour
         // its scene layout.
         if (PlayerPrefs.GetInt("purchasednoads",0) == 1 && GameRoom.instance != null)
         {
-            topMainPanel.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -180);
+            topMainPanel.anchoredPosition = new Vector2(0, -180);
             furnitureButton.gameObject.SetActive(true);
         }
     }

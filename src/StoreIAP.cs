@@ -681,9 +681,9 @@ public class StoreIAP : MonoBehaviour {
 		print(purchase.packageName);
 		print ("consume success!");
     }
-    private void failed(string purchase)
+    private void failed(string error)
     {
-		print(purchase);
+		print(error);
 		print ("consume Failed!");
     }
 
